@@ -11,6 +11,17 @@ using System.IO;
 /// [x][y].
 /// </summary>
 public class Board : MonoBehaviour {
+	/// <summary>
+	/// Ground tile types: empty space, the two land tiles and the two bridge tiles.
+	/// </summary>
+	public class TileTypes {
+		public const int EMPTY = 0;
+		public const int DESERT = 1;
+		public const int FOREST = 2;
+		public const int HOME0 = 3;
+		public const int HOME1 = 4;
+	}
+
 	int[][] tiles = new int[14][];
 	int[][] obstacles = new int[14][];
 	int[][] owners = new int[14][];
