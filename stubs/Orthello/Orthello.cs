@@ -10,7 +10,7 @@ public class OTObject : MonoBehaviour
 	public delegate void ObjectDelegate(OTObject owner);
 	public ObjectDelegate onInput;
 	public ObjectDelegate onMouseExitOT;
-	public bool registerInput;
+	public bool registerInput = true;
 	public int depth;
 	public Vector2 size = new Vector2(1, 1);
 	public Vector2 position

@@ -27,7 +27,6 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static List<GameObject> scene = new List<GameObject>();
-		internal static bool makingAssets;
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -109,10 +108,16 @@ namespace UnityEngine
 				ParameterInfo[] ps = m.GetParameters();
 				object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 				try { m.Invoke(target, args); }
-				catch (TargetInvocationException e) { Print("Exception: " + e.InnerException); }
+				catch (TargetInvocationException e) { Print(Describe(e.InnerException)); }
 				return true;
 			}
 			return false;
+		}
+
+		static string Describe(Exception e)
+		{
+			string at = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith("at ")) ?? "";
+			return e.GetType().Name + ": " + e.Message + " " + at;
 		}
 
 		/// <summary>Runs frames for the given game time.</summary>
@@ -250,7 +255,7 @@ namespace UnityEngine
 				IEnumerator top = c.stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { Print("Exception: " + e); c.done = true; return; }
+				catch (Exception e) { Print(Describe(e)); c.done = true; return; }
 				if (!more) { c.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }

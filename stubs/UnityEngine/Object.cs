@@ -53,7 +53,7 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, Engine.makingAssets) { }
+		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;

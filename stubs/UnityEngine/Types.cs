@@ -134,9 +134,10 @@ namespace UnityEngine
 			{
 				if (values == null)
 				{
+					string path = FilePath;
 					values = new Dictionary<string, string>();
-					if (File.Exists(FilePath))
-						foreach (string line in File.ReadAllLines(FilePath))
+					if (File.Exists(path))
+						foreach (string line in File.ReadAllLines(path))
 						{
 							int i = line.IndexOf('=');
 							if (i > 0) values[Uri.UnescapeDataString(line.Substring(0, i))] = Uri.UnescapeDataString(line.Substring(i + 1));
