@@ -95,6 +95,12 @@ public static class Program
 		string s = g.name + " tag=" + g.tag + " pos=" + (Vector2)g.transform.position;
 		OTSprite sprite = g.GetComponent<OTSprite>();
 		if (sprite != null) s += string.Format(CultureInfo.InvariantCulture, " frame={0} alpha={1:0.##}", sprite.frameIndex, sprite.alpha);
+		GameSpace space = g.GetComponent<GameSpace>();
+		if (space != null)
+		{
+			LocationDetails d = space.GetLocationInformation();
+			s += " tile=" + d.tileType + (d.isOccupied ? " unit" : "") + (d.hasRelic ? " relic" : "") + (d.hasObstacle ? " rock" : "") + (d.isValid ? "" : " (invalid)");
+		}
 		GUIText text = g.GetComponent<GUIText>();
 		if (text != null) s += " text=\"" + text.text + "\"" + (text.enabled ? "" : " (hidden)");
 		return s;
