@@ -777,7 +777,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						TogglePause(isPaused);
 						
 						// if the timer ran out - force a new turn
-						if( turnTimer < 1 ) {
+						if( turnTimeLimit > 0 && turnTimer < 1 ) {
 							ChangeTurn( true );
 						}
 						

@@ -158,4 +158,64 @@ public class HotseatTests
 		Assert.False(Hotseat.Unit(4, 12).enabled);
 		Assert.Equal(0, gc.gameState.currentPlayerMana);
 	}
+
+	[Fact]
+	public void ABridgeNextToLandStandsAndFallsOnceTheLandIsGone()
+	{
+		GameController gc = Hotseat.Start("two_shores");
+		Play.Click("BridgeButton");
+		Assert.DoesNotContain(gc.gameState.selectionTargetMoves.Cast<Move>(), m => m.moveX == 3 && m.moveY == 7);
+		Play.Click("GL:1-11");
+		Assert.Equal("Bridge", Hotseat.Space(1, 11).tag);
+		Assert.Equal(10 - gc.bridgeCost, gc.gameState.currentPlayerMana);
+
+		gc.CheckForHangingBridges();
+		Assert.Equal("Bridge", Hotseat.Space(1, 11).tag);
+		foreach (LocationDetails near in gc.GetAdjacentLocations(1, 11).Cast<LocationDetails>().Where(l => l.tileType == 1 || l.tileType == 2))
+		{
+			gc.unitManager.DestroyUnit(near.tileX, near.tileY);
+			Hotseat.Space(near.tileX, near.tileY).DestroyLand();
+		}
+		gc.CheckForHangingBridges();
+		Assert.Equal("EmptySpace", Hotseat.Space(1, 11).tag);
+	}
+
+	[Fact]
+	public void ADefeatedPlayerLosesUnitsAndRelicsAndTheVictorGetsTheBonus()
+	{
+		GameController gc = Hotseat.Start("four_corners");
+		Player victor = gc.playerManager.GetCurrentPlayer();
+		Hotseat.Space(3, 5).SetOwnerFromPlayerNumber(2);
+		Hotseat.Unown("RedOwner");
+		gc.CheckPlayers();
+		Engine.Frame();
+
+		Player red = gc.playerManager.GetPlayer(2);
+		Assert.False(red.active);
+		Assert.Equal(4, red.stat_defeated_position);
+		Assert.Equal(10 + 5, gc.gameState.currentPlayerMana);
+		Assert.Equal(10 + 5, victor.stat_mana_gen);
+		Assert.Contains("You defeated Red!", Play.Find<GUIText>("AnnounceText").text);
+		Assert.Equal("NoOwner", Hotseat.Space(3, 5).tag);
+		Assert.DoesNotContain(Engine.SceneObjects, g => g.tag.StartsWith("Red"));
+		Assert.Contains("Defeated", Play.Gui());
+		Engine.Run(7.5f);
+		Assert.Same(victor, gc.playerManager.GetCurrentPlayer());
+	}
+
+	[Fact]
+	public void TheLastPlayerStandingWinsAndTheStatsScreenLeadsToTheMenu()
+	{
+		GameController gc = Hotseat.Start("two_shores");
+		Hotseat.Unown("BlueOwner");
+		gc.CheckPlayers();
+		Engine.Frame();
+		Assert.True(gc.gameOver);
+		Assert.Contains("Yellow Wins!", Play.Gui());
+		Assert.Contains("Trisks Earned", Play.Gui());
+		Assert.Equal(1, Play.Find<OTSprite>("MMButton").alpha);
+		Play.Click("MMButton");
+		Engine.Frame();
+		Assert.Equal("MainMenu_scene", Engine.LoadedLevel);
+	}
 }
