@@ -383,7 +383,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			// GameState class
 			gameState.Reset();  // this might be weird. 
 			
-			ChangeTurn( true );
+			StartCampaignMap();
 			
 		} else {
 			

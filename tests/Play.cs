@@ -28,12 +28,12 @@ public static class Play
 public static class Hotseat
 {
 	/// <summary>Starts a hotseat game on a shipped map, as the menu's map browser does.</summary>
-	public static GameController Start(string map, float turnLimit = 0)
+	public static GameController Start(string map, float turnLimit = 0, string gameType = "multiskirmish")
 	{
 		Play.Start("MainMenu_scene");
 		Engine.Frame();
 		MapManager.Instance.mapName = map;
-		MapManager.Instance.gameType = "multiskirmish";
+		MapManager.Instance.gameType = gameType;
 		MapManager.Instance.turnTimeLimit = turnLimit;
 		Application.LoadLevel("Game_scene");
 		Engine.Run(0.5f);
