@@ -93,6 +93,8 @@ public static class Program
 	public static string Describe(GameObject g)
 	{
 		string s = g.name + " tag=" + g.tag + " pos=" + (Vector2)g.transform.position;
+		Vector3 e = g.transform.eulerAngles;
+		if (e.x != 0 || e.y != 0 || e.z != 0) s += " rot=" + e;
 		OTSprite sprite = g.GetComponent<OTSprite>();
 		if (sprite != null) s += string.Format(CultureInfo.InvariantCulture, " frame={0} alpha={1:0.##}", sprite.frameIndex, sprite.alpha);
 		GameSpace space = g.GetComponent<GameSpace>();
@@ -101,6 +103,8 @@ public static class Program
 			LocationDetails d = space.GetLocationInformation();
 			s += " tile=" + d.tileType + (d.isOccupied ? " unit" : "") + (d.hasRelic ? " relic" : "") + (d.hasObstacle ? " rock" : "") + (d.isValid ? "" : " (invalid)");
 		}
+		AudioSource audio = g.GetComponent<AudioSource>();
+		if (audio != null) s += audio.isPlaying ? " (music playing)" : " (music stopped)";
 		GUIText text = g.GetComponent<GUIText>();
 		if (text != null) s += " text=\"" + text.text + "\"" + (text.enabled ? "" : " (hidden)");
 		return s;

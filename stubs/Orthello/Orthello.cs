@@ -23,6 +23,8 @@ public class OTObject : MonoBehaviour
 		get { return transform.eulerAngles.z; }
 		set { Vector3 e = transform.eulerAngles; e.z = value; transform.eulerAngles = e; }
 	}
+	/// <summary>A sprite is its GameObject: destroying the sprite removes the object.</summary>
+	void OnDestroy() { Destroy(gameObject); }
 	protected override void OnPlayerClick() { if (registerInput && onInput != null) onInput(this); }
 	protected override void OnPlayerExit() { if (onMouseExitOT != null) onMouseExitOT(this); }
 }
