@@ -105,8 +105,8 @@ public class MapManager : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("username", profile.username);
         form.AddField("email", profile.email);
-        form.AddField("password1", profile.username);
-        form.AddField("password2", profile.username);
+        form.AddField("password1", profile.password);
+        form.AddField("password2", profile.password2);
         Debug.Log("Submitting to server...");
         WWW request = new WWW(playerSignUpURL,form);
         yield return request;
