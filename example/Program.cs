@@ -94,7 +94,7 @@ public static class Program
 	{
 		string s = g.name + " tag=" + g.tag + " pos=" + (Vector2)g.transform.position;
 		Vector3 e = g.transform.eulerAngles;
-		if (e.x != 0 || e.y != 0 || e.z != 0) s += " rot=" + e;
+		if ((e.x != 0 || e.y != 0 || e.z != 0) && g.GetComponent<GameSpace>() == null) s += " rot=" + e;
 		OTSprite sprite = g.GetComponent<OTSprite>();
 		if (sprite != null) s += string.Format(CultureInfo.InvariantCulture, " frame={0} alpha={1:0.##}", sprite.frameIndex, sprite.alpha);
 		GameSpace space = g.GetComponent<GameSpace>();

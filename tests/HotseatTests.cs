@@ -218,4 +218,34 @@ public class HotseatTests
 		Engine.Frame();
 		Assert.Equal("MainMenu_scene", Engine.LoadedLevel);
 	}
+
+	[Fact]
+	public void HunterShotsRelicCapturesAndAnimalFormsLastingOneRound()
+	{
+		GameController gc = Hotseat.Start("two_shores");
+		gc.unitManager.SpawnUnit("Guardian", "Blue", 3, 8);
+		Play.Click("GL:3-11");
+		Assert.Contains(gc.gameState.selectionTargetMoves.Cast<Move>(), m => m.moveX == 3 && m.moveY == 8 && m.cursor == "shoot");
+		Play.Click("GL:3-8");
+		Engine.Frame();
+		Assert.Null(GameObject.Find("Unit:3-8"));
+		Assert.Equal("YellowHunter", GameObject.Find("Unit:3-11").tag);
+		Assert.Equal(1, gc.playerManager.GetCurrentPlayer().stat_units_captured);
+
+		Hotseat.Space(3, 7).SetOwner(18);
+		gc.unitManager.SpawnUnit("Guardian", "Yellow", 3, 7);
+		gc.unitManager.EnablePlayerUnits("Yellow");
+		Play.Click("GL:3-7");
+		Play.Click("GL:3-6");
+		Assert.Equal("YellowOwnerWithRelic", Hotseat.Space(3, 6).tag);
+
+		Play.Click("GL:2-11");
+		Play.Click("UpgradeUnitButton");
+		Assert.Equal("YellowWolf", GameObject.Find("Unit:2-11").tag);
+		Assert.Equal(10 - gc.wolfCost, gc.gameState.currentPlayerMana);
+		Play.Click("EndTurnButton");
+		Assert.Equal("YellowGuardian", GameObject.Find("Unit:2-11").tag);
+		Play.Click("EndTurnButton");
+		Assert.Equal(6 * gc.tileManaValue + gc.relicValue, gc.gameState.currentPlayerMana);
+	}
 }
