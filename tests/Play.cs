@@ -8,7 +8,9 @@ public static class Play
 {
 	public static void Start(string scene)
 	{
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "druids-tests", Guid.NewGuid().ToString("N"));
+		string root = Path.Combine(Path.GetTempPath(), "druids-tests");
+		if (Directory.Exists(root)) Directory.Delete(root, true);
+		Application.persistentDataPath = Path.Combine(root, Guid.NewGuid().ToString("N"));
 		Engine.Echo = false;
 		Engine.Log.Clear();
 		UnityEngine.Random.seed = 1;
