@@ -123,15 +123,25 @@ public static class Scenes
 
 	static ParticleSystem Motes(string name) { return Engine.CreateAsset(name).AddComponent<ParticleSystem>(); }
 
+	/// <summary>The "Board" object of the board scenes: the map, the turn state, players and units.</summary>
+	static Board BoardObject<TState>(out TState state, out PlayerManager playerManager, out UnitManager unitManager) where TState : Component
+	{
+		GameObject boardObject = new GameObject("Board");
+		Board board = boardObject.AddComponent<Board>();
+		state = boardObject.AddComponent<TState>();
+		playerManager = boardObject.AddComponent<PlayerManager>();
+		unitManager = boardObject.AddComponent<UnitManager>();
+		unitManager.playerManager = playerManager;
+		return board;
+	}
+
 	static void Game()
 	{
 		Camera();
-		GameObject boardObject = new GameObject("Board");
-		Board board = boardObject.AddComponent<Board>();
-		GameState gameState = boardObject.AddComponent<GameState>();
-		PlayerManager playerManager = boardObject.AddComponent<PlayerManager>();
-		UnitManager unitManager = boardObject.AddComponent<UnitManager>();
-		unitManager.playerManager = playerManager;
+		GameState gameState;
+		PlayerManager playerManager;
+		UnitManager unitManager;
+		Board board = BoardObject(out gameState, out playerManager, out unitManager);
 
 		GameObject gcObject = new GameObject("GameController");
 		gcObject.AddComponent<AudioSource>();
@@ -247,12 +257,10 @@ public static class Scenes
 	static void BoardForge()
 	{
 		Camera();
-		GameObject boardObject = new GameObject("Board");
-		Board board = boardObject.AddComponent<Board>();
-		BoardForgeState state = boardObject.AddComponent<BoardForgeState>();
-		PlayerManager playerManager = boardObject.AddComponent<PlayerManager>();
-		UnitManager unitManager = boardObject.AddComponent<UnitManager>();
-		unitManager.playerManager = playerManager;
+		BoardForgeState state;
+		PlayerManager playerManager;
+		UnitManager unitManager;
+		Board board = BoardObject(out state, out playerManager, out unitManager);
 
 		GameObject bcObject = new GameObject("BoardForgeController");
 		bcObject.AddComponent<AudioSource>();

@@ -7,6 +7,16 @@ public class CampaignTests
 {
 	static GameController Campaign(string map) { return Hotseat.Start(map, 0, "campaign"); }
 
+	/// <summary>The computer player (Yellow), joined to the game as ChangeTurn joins it.</summary>
+	static Ai.AiPlayer Computer(GameController gc)
+	{
+		Ai.AiPlayer ai = (Ai.AiPlayer)gc.playerManager.GetPlayer(1);
+		ai.controller = gc;
+		ai.unitManager = gc.unitManager;
+		ai.playerManager = gc.playerManager;
+		return ai;
+	}
+
 	[Fact]
 	public void StoryIntroThenTheComputerPlaysItsTurnAndHandsBack()
 	{
@@ -41,10 +51,7 @@ public class CampaignTests
 	public void TheComputerSpawnsWhatItsManaAffordsOnItsOwnFreeLand()
 	{
 		GameController gc = Campaign("map_2");
-		Ai.AiPlayer ai = (Ai.AiPlayer)gc.playerManager.GetPlayer(1);
-		ai.controller = gc;
-		ai.unitManager = gc.unitManager;
-		ai.playerManager = gc.playerManager;
+		Ai.AiPlayer ai = Computer(gc);
 		gc.gameState.currentPlayerMana = 4;
 		Assert.Null(ai.FindBestUnitToSpawn());
 
@@ -64,10 +71,7 @@ public class CampaignTests
 	public void TheComputerPicksOneUnitsChainOfActions()
 	{
 		GameController gc = Campaign("map_2");
-		Ai.AiPlayer ai = (Ai.AiPlayer)gc.playerManager.GetPlayer(1);
-		ai.controller = gc;
-		ai.unitManager = gc.unitManager;
-		ai.playerManager = gc.playerManager;
+		Ai.AiPlayer ai = Computer(gc);
 		gc.unitManager.EnablePlayerUnits("Yellow");
 		ArrayList units = gc.unitManager.GetPlayerUnitLocations("Yellow");
 		int before = units.Count;

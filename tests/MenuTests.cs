@@ -3,6 +3,14 @@ using Xunit;
 
 public class MenuTests
 {
+	/// <summary>Waits out the menu's fade-in, presses a main-menu button and waits out the view's move.</summary>
+	static void ShowScreen(string button)
+	{
+		Engine.Run(1);
+		Engine.Press(button);
+		Engine.Run(3);
+	}
+
 	[Fact]
 	public void SplashFadesIntoTheMainMenu()
 	{
@@ -18,9 +26,7 @@ public class MenuTests
 	public void MainMenuButtonsMoveTheViewToggleMusicOpenPagesAndQuit()
 	{
 		Play.Start("MainMenu_scene");
-		Engine.Run(1);
-		Engine.Press("Credits");
-		Engine.Run(3);
+		ShowScreen("Credits");
 		Assert.Equal(-280, GameObject.Find("View").transform.position.x, 1);
 		Engine.Press("Main Menu");
 		Engine.Run(3);
@@ -44,9 +50,7 @@ public class MenuTests
 	public void CreditsBoxFlipsThePagesAndTheLogoOpensItsPage()
 	{
 		Play.Start("MainMenu_scene");
-		Engine.Run(1);
-		Engine.Press("Credits");
-		Engine.Run(3);
+		ShowScreen("Credits");
 		Assert.Contains("Design & Programming", Play.Gui());
 		Play.Click("CreditInputBox");
 		Assert.Contains("special thanks to", Play.Gui());
@@ -60,9 +64,7 @@ public class MenuTests
 	public void HotseatBrowserWrapsAndStartsTheChosenMapWithItsTurnLimit()
 	{
 		Play.Start("MainMenu_scene");
-		Engine.Run(1);
-		Engine.Press("Play Multiplayer");
-		Engine.Run(3);
+		ShowScreen("Play Multiplayer");
 		Assert.Contains("Two Shores", Play.Gui());
 		Play.Click("NextArrow");
 		Assert.Contains("Four Corners", Play.Gui());
@@ -89,9 +91,7 @@ public class MenuTests
 	{
 		Play.Start("MainMenu_scene");
 		PlayerPrefs.SetInt("map_2", 2);
-		Engine.Run(1);
-		Engine.Press("Play Single Player");
-		Engine.Run(3);
+		ShowScreen("Play Single Player");
 		Assert.Equal(2, Play.Find<OTSprite>("Trisks2").frameIndex);
 		Assert.Equal(0, Play.Find<OTSprite>("Trisks1").frameIndex);
 
