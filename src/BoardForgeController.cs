@@ -373,6 +373,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				SpendMana("Bridge");
 				boardState.Reset();
 				ResetCursors();
+				return;
 			}
 		}
 		
@@ -388,6 +389,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				SpendMana(boardState.addUnitType);
 				boardState.Reset();
 				ResetCursors();
+				return;
 			}
 		}
 		

@@ -115,6 +115,8 @@ public class EventManager : MonoBehaviour
 						turnEvents.Enqueue(serverEvent);
 							
 					}
+					// A reply slower than the first PlayNextEvent finds the playing stopped, so it starts again.
+					if(turnEvents.Count > 0 && !IsInvoking("PlayNextEvent")) InvokeRepeating("PlayNextEvent", 0.75f, 0.75f);
 				}
 				else {
 					Debug.Log("Dict is Null");

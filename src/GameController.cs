@@ -752,7 +752,10 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 
 				if ( announcing ) {
 					
-					announceTimer += Time.deltaTime;
+					// OnGUI runs more than once a frame, so the timer advances on the repaint alone.
+					if( Event.current.type == EventType.Repaint ) {
+						announceTimer += Time.deltaTime;
+					}
 					isPaused = true;
 					TogglePause(isPaused);
 					
@@ -776,9 +779,9 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						isPaused = false;
 						TogglePause(isPaused);
 						
-						// if the timer ran out - force a new turn
+						// if the timer ran out - force a new turn, sent to the server when it is this client's own
 						if( turnTimeLimit > 0 && turnTimer < 1 ) {
-							ChangeTurn( true );
+							ChangeTurn( !playerManager.GetCurrentPlayer().isThisClient );
 						}
 						
 					}
@@ -789,7 +792,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 
 		// make this a callback and an else so that we show the panel AFTER the player clicks OK? What about
 		// secondary announcements, such as stray unit Spawns?
-		if( isPaused && !gameOver && !announcing ){
+		if( isPaused && !gameOver && !announcing && !restartTurnCheck ){
 			
 			// Dialog
 			string newString = "Would you like to Quit this game and return to the Main Menu?";
@@ -3227,9 +3230,9 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						
 						int score = GetMapScore( currentPlayer );
 						
-						// The score is written only while the stored value is below 3. Once a map
-						// holds 3 trisks, later wins no longer overwrite it.
-						if( PlayerPrefs.GetInt( MapManager.Instance.mapName ) < 3 ) {
+						// The score is written only when it beats the stored one, so a map keeps its
+						// best score and 3 trisks are never overwritten.
+						if( PlayerPrefs.GetInt( MapManager.Instance.mapName ) < score ) {
 							PlayerPrefs.SetInt(MapManager.Instance.mapName, score );
 						}
 						

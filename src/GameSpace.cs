@@ -344,7 +344,7 @@ public class GameSpace : MonoBehaviour {
 		// The old motes are destroyed before the new ones are made, so each relic has only one
 		// mote system.
 		var temp = currentMotes;
-		Destroy (temp);
+		Destroy (temp.gameObject);
 		// Matches by colour name in the tag, so it works for both owner and WithRelic tags; an
 		// unmatched tag leaves no motes.
 		if(owner.Contains ("Blue")){
@@ -477,7 +477,7 @@ public class GameSpace : MonoBehaviour {
 	void RemoveRelic(){
 		// Motes exist only for relics, so they are destroyed only when one is present.
 		if(hasRelic){
-			Destroy (currentMotes);
+			Destroy (currentMotes.gameObject);
 			Destroy (relicSprite);
 			hasRelic = false;
 		}

@@ -224,12 +224,15 @@ public class PlayerManager : MonoBehaviour {
 	}
 
 	public void RebuildDefeatList() {
-		for(int i = 0; i < playerList.Count; i++) {
-			Player p = playerList[i];
+		// The first player defeated holds the highest position, so the defeats are replayed from it down.
+		for(int position = playerList.Count; position > 0; position--) {
+			for(int i = 0; i < playerList.Count; i++) {
+				Player p = playerList[i];
 
-			if(p.stat_defeated_position > 0) {
-				Debug.Log(p.color + " had already been defeated.");
-				DefeatPlayer(i);
+				if(p.stat_defeated_position == position) {
+					Debug.Log(p.color + " had already been defeated.");
+					DefeatPlayer(i);
+				}
 			}
 		}
 	}

@@ -20,7 +20,8 @@ public class PlayerProfile {
 
 		PlayerPrefs.SetString("Username", username);
 		PlayerPrefs.SetString("Email", email);
-		PlayerPrefs.SetString("Password", password);
+		// The password is not kept in the preferences; one stored earlier is removed.
+		PlayerPrefs.DeleteKey("Password");
 
 		PlayerPrefs.Save();
 	}

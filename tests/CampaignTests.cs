@@ -99,7 +99,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void AWinScoresTrisksByRoundsAndAStoredThreeIsKept()
+	public void AWinScoresTrisksByRoundsAndAStoredBetterScoreIsKept()
 	{
 		GameController gc = Campaign("map_2");
 		WinAtRound(gc, 5);
@@ -116,9 +116,9 @@ public class CampaignTests
 		}
 
 		gc = Campaign("map_2");
-		PlayerPrefs.SetInt("map_2", 3);
+		PlayerPrefs.SetInt("map_2", 2);
 		WinAtRound(gc, 20);
-		Assert.Equal(3, PlayerPrefs.GetInt("map_2"));
+		Assert.Equal(2, PlayerPrefs.GetInt("map_2"));
 	}
 
 	[Fact]

@@ -201,6 +201,15 @@ public class HotseatTests
 		Assert.Contains("Defeated", Play.Gui());
 		Engine.Run(7.5f);
 		Assert.Same(victor, gc.playerManager.GetCurrentPlayer());
+
+		Player second = gc.playerManager.GetPlayer(victor.playerNumber == 0 ? 1 : 0);
+		Hotseat.Unown(second.ownerTag);
+		gc.CheckPlayers();
+		Engine.Run(7.5f);
+		Play.Click("EndTurnButton");
+		Play.Click("RestartTurnButton");
+		Engine.Press("Restart Turn");
+		Assert.Equal(new[] { 3, 4 }, new[] { second.playerNumber, 2 }.Select(n => gc.playerManager.GetPlayer(n).stat_defeated_position));
 	}
 
 	[Fact]
@@ -238,6 +247,8 @@ public class HotseatTests
 		Play.Click("GL:3-7");
 		Play.Click("GL:3-6");
 		Assert.Equal("YellowOwnerWithRelic", Hotseat.Space(3, 6).tag);
+		int relics = Engine.SceneObjects.Count(g => g.GetComponent<GameSpace>() != null && g.GetComponent<GameSpace>().GetLocationInformation().hasRelic);
+		Assert.Equal(relics, Engine.SceneObjects.Count(g => g.name.StartsWith("RelicMotes")));
 
 		Play.Click("GL:2-11");
 		Play.Click("UpgradeUnitButton");

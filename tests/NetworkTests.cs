@@ -16,9 +16,10 @@ public class NetworkTests : IDisposable
 	}
 
 	/// <summary>Joins a listed game as a network client and loads Game_scene.</summary>
-	static GameController Join(string gameID)
+	static GameController Join(string gameID, float turnLimit = 0)
 	{
 		MapManager mm = Client();
+		mm.turnTimeLimit = turnLimit;
 		mm.StartCoroutine(mm.GetNetworkGameList());
 		mm.gameID = gameID;
 		mm.gameNetwork = "network";
@@ -57,6 +58,16 @@ public class NetworkTests : IDisposable
 		Assert.Equal("BlueGuardian", GameObject.Find("Unit:3-0").tag);
 		Assert.Equal(1, gc.playerManager.GetCurrentPlayerNumber());
 		Assert.Equal("Your Turn!", Play.Find<GUIText>("AnnounceText").text);
+	}
+
+	[Fact]
+	public void AnOwnTurnThatRunsOutIsSent()
+	{
+		GameController gc = Join("g7", 30);
+		Engine.Run(7.5f + 30 + 7.5f);
+		Assert.Equal("Time is Up!", Play.Find<GUIText>("AnnounceText").text);
+		Assert.True(Play.Logged("Events Submitted Successfully"));
+		Assert.Equal(1, gc.playerManager.GetCurrentPlayerNumber());
 	}
 
 	[Fact]

@@ -49,6 +49,11 @@ public class SceneTests
 		Assert.InRange(leaves, 8, 29);
 		Engine.Run(2.5f);
 		Assert.DoesNotContain(Engine.SceneObjects, g => g.name.StartsWith("Leaves"));
+
+		Engine.Press("Animate Score");
+		Assert.Equal(3, Engine.SceneObjects.Count(g => g.name.StartsWith("TriskBling")));
+		Engine.Run(4.2f);
+		Assert.DoesNotContain(Engine.SceneObjects, g => g.name.StartsWith("TriskBling"));
 	}
 
 	[Fact]

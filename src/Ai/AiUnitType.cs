@@ -120,7 +120,7 @@ namespace Ai{
 			if(tileOwner == "NoOwner") {
 				toTile.H += unownedTileBonus;
 			}
-			if(tileOwner != "NoOwner" && tileOwner != unit.GetOwnerTag()) {
+			if(tileOwner != "NoOwner" && tileOwner != "EmptySpace" && tileOwner != unit.GetOwnerTag()) {
 				toTile.H += enemyOwnedTileBonus;
 			}
 			if(tileOwner == "NoOwner" && toTile.locationDetails.hasRelic){

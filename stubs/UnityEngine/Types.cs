@@ -151,6 +151,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); Save(); }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void Save()
 		{
 			File.WriteAllLines(FilePath, Values.Select(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value)));
