@@ -215,7 +215,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				
 				// The bonus is 10% of lifetime generated mana, rounded down, with a floor of 5.
 				// Example: 37 gives 3, raised to 5. 80 gives 8.
-				int bonusMana = Mathf.FloorToInt((float)player.stat_mana_gen * defeatedPlayerManaBonusPercent);
+				int bonusMana = Mathf.FloorToInt(player.stat_mana_gen * defeatedPlayerManaBonusPercent);
 				if(bonusMana < 5){
 					bonusMana = 5;
 				}

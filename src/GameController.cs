@@ -945,7 +945,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				c = x;
 				for(i = 0; i < longCols; i++){
 					
-					Vector3 objectLocation = new Vector3((float) c, (float) y, (float) -120);
+					Vector3 objectLocation = new Vector3(c, y, -120);
 					Vector3 objectRotation = new Vector3(64.86f, 0, 45);
 					
 					GameObject locationContainer = (GameObject) Instantiate(myGameLoc, objectLocation, Quaternion.Euler(objectRotation));
@@ -974,7 +974,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				c = x + ( tileWidth / 2 );
 				for(i = 0; i < shortCols; i++){
 					
-					Vector3 objectLocation = new Vector3((float) c, (float) y, (float) -120);
+					Vector3 objectLocation = new Vector3(c, y, -120);
 					Vector3 objectRotation = new Vector3(64.86f, 0, 45);
 					
 					GameObject locationContainer = (GameObject) Instantiate(myGameLoc, objectLocation, Quaternion.Euler(objectRotation));

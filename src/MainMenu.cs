@@ -120,7 +120,7 @@ public class MainMenu : MonoBehaviour {
 
         profile = new PlayerProfile();
 
-        new OTTween((object)ddLogo, 0.5f, OTEasing.SineIn).Tween("alpha", 1f, OTEasing.SineOut);
+        new OTTween(ddLogo, 0.5f, OTEasing.SineIn).Tween("alpha", 1f, OTEasing.SineOut);
 
 	}
 
@@ -130,7 +130,7 @@ public class MainMenu : MonoBehaviour {
         targetPos.x += 10;
         targetPos.y += 8;
         
-        new OTTween((object)ddLogo, 5f, OTEasing.Linear).Tween("position", targetPos, OTEasing.SineOut).PingPong().Loop();
+        new OTTween(ddLogo, 5f, OTEasing.Linear).Tween("position", targetPos, OTEasing.SineOut).PingPong().Loop();
     }
 
     private void HideLevels()
@@ -151,7 +151,7 @@ public class MainMenu : MonoBehaviour {
         foreach (GameObject obj in levels)
         {
             OTSprite sprite = obj.GetComponent<OTSprite>();
-            new OTTween((object)sprite, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
+            new OTTween(sprite, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
         }
     }
 
@@ -175,25 +175,25 @@ public class MainMenu : MonoBehaviour {
         GameObject triskObj = GameObject.Find("Trisks1");
         OTSprite trisk = triskObj.GetComponent<OTSprite>();
         trisk.frameIndex = trisks;
-        new OTTween((object)trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
+        new OTTween(trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
 
         trisks = PlayerPrefs.GetInt("map_2");
         triskObj = GameObject.Find("Trisks2");
         trisk = triskObj.GetComponent<OTSprite>();
         trisk.frameIndex = trisks;
-        new OTTween((object)trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
+        new OTTween(trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
 
         trisks = PlayerPrefs.GetInt("map_3");
         triskObj = GameObject.Find("Trisks3");
         trisk = triskObj.GetComponent<OTSprite>();
         trisk.frameIndex = trisks;
-        new OTTween((object)trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
+        new OTTween(trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
 
         trisks = PlayerPrefs.GetInt("map_10");
         triskObj = GameObject.Find("Trisks4");
         trisk = triskObj.GetComponent<OTSprite>();
         trisk.frameIndex = trisks;
-        new OTTween((object)trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
+        new OTTween(trisk, 0.5f, OTEasing.Linear).Tween("alpha", 1f, OTEasing.Linear);
     }
 
 	// Update is called once per frame

@@ -179,7 +179,7 @@ public class MapManager : MonoBehaviour
                     thisGame.mapName = (string)dict["mapFile"];
 
                     Dictionary<string, object> props = dict["mapProperties"] as Dictionary<string, object>;
-                    thisGame.mapTitle = (string)props["title"].ToString();
+                    thisGame.mapTitle = props["title"].ToString();
                     
                     localGameList.Add(thisGame);
                 } 

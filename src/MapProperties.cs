@@ -27,7 +27,7 @@ public class MapProperties : System.IComparable {
 		dict.Add("numPlayers", numPlayers);
 		dict.Add("tileManaValue", tileManaValue);
 		dict.Add("relicValue", relicValue);
-		return Json.Serialize(dict) as string;
+		return Json.Serialize(dict);
 	}
 
 

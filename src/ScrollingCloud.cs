@@ -14,7 +14,7 @@ public class ScrollingCloud : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		float xAxis = ((OTSprite)cloudSprite).transform.position.x;
+		float xAxis = cloudSprite.transform.position.x;
 		
 		if(moveRight) {
 			xAxis += speed;
@@ -23,6 +23,6 @@ public class ScrollingCloud : MonoBehaviour {
 			xAxis -= speed;
 		}
 		
-		((OTSprite)cloudSprite).position = new Vector2(xAxis, ((OTSprite)cloudSprite).transform.position.y);
+		cloudSprite.position = new Vector2(xAxis, cloudSprite.transform.position.y);
 	}
 }
