@@ -348,15 +348,8 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 	public void SelectTile (Vector2 coord) {
 		int x = (int)coord.x;
 		int y = (int)coord.y;
-		int i = 0;
 		
 		TileInfo.message = x.ToString() + ", " + y.ToString();
-		
-		GameObject selectedGloc = GameObject.Find("GL:" + x + "-" + y);	// retrieve the targeted tile
-		GameSpace p = selectedGloc.GetComponent<GameSpace>();
-		LocationDetails targetLoc = p.GetLocationInformation();
-			
-		ArrayList moves = new ArrayList();
 		
 		// Bridges can only go on tiles collected by SetAddBridgeState, and only while that state
 		// is active. boardState is then reset so the next click starts fresh.
@@ -466,9 +459,8 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 	private ArrayList DetermineWalkerCloseShots (int x, int y) {
 		ArrayList moves = new ArrayList();
 		
-		ArrayList adjTileList = new ArrayList();
 		Move move = new Move();
-		adjTileList = GetAdjacentLocations(x, y);
+		ArrayList adjTileList = GetAdjacentLocations(x, y);
 		
 		foreach (LocationDetails adjTile in adjTileList) {
 			if(boardState.alterLandSelect == true){	
@@ -1021,7 +1013,6 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 	
 	// spawns a unit on the board
 	private void SetAddUnitState (string unitType) {
-		ArrayList targetGameObjects = new ArrayList();
 		Move target = new Move();
 		
 		boardState.Reset();
@@ -1045,7 +1036,6 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 	// uses part of the shot action in the GUI, this method checks for valid locations where
 	// a bridge can be added, and sets the cursors to show this fact
 	private void SetAddBridgeState () {
-		ArrayList targetGameObjects = new ArrayList();
 		Move target = new Move();
 		
 		boardState.Reset();
@@ -1070,14 +1060,10 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		boardState.alterObstacleSelect = false;
 		boardState.landStealSelect = false;
 		boardState.alterLandSelect = true;
-		int sr = boardState.selectedShotRange;
-		ArrayList shotsLongWalker = new ArrayList();
-		ArrayList shotsShortWalker = new ArrayList();
-		ArrayList shotsCloseWalker = new ArrayList();
 		ArrayList shotsWalker = new ArrayList();
-		shotsLongWalker = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", 3, true);
-		shotsShortWalker = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", 2, true);
-		shotsCloseWalker = DetermineWalkerCloseShots(boardState.selectedX, boardState.selectedY);
+		ArrayList shotsLongWalker = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", 3, true);
+		ArrayList shotsShortWalker = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", 2, true);
+		ArrayList shotsCloseWalker = DetermineWalkerCloseShots(boardState.selectedX, boardState.selectedY);
 		shotsWalker.AddRange(shotsLongWalker);
 		shotsWalker.AddRange(shotsShortWalker);
 		shotsWalker.AddRange(shotsCloseWalker);
@@ -1098,8 +1084,6 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		
 		GameObject toLoc = GameObject.Find("GL:" + toX + "-" + toY);			// retrieve the targeted tile
 		GameSpace t = toLoc.GetComponent<GameSpace>();
-		LocationDetails details = t.GetLocationInformation();
-		
 		// Empty space becomes land type 1 with no owner (-1). Any other tile has its land
 		// destroyed. A unit at the target is removed either way.
 		if(toLoc.tag.Contains("EmptySpace")){
@@ -1119,8 +1103,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		boardState.landStealSelect = false;
 		boardState.alterLandSelect = false;
 		int sr = boardState.selectedShotRange;
-		ArrayList shots = new ArrayList();
-		shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", sr, false);
+		ArrayList shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", sr, false);
 		boardState.selectionTargetMoves = shots;
 		
 		foreach (Move m in shots) {
@@ -1170,8 +1153,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		boardState.landStealSelect = true;
 		boardState.alterLandSelect = false;
 		int sr = boardState.selectedShotRange;
-		ArrayList shots = new ArrayList();
-		shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", sr, false);
+		ArrayList shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", sr, false);
 		boardState.selectionTargetMoves = shots;
 		
 		foreach (Move m in shots) {
@@ -1186,8 +1168,6 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		GameObject fromLoc = GameObject.Find("Unit:" + fromX + "-" + fromY);
 		GameObject toLoc = GameObject.Find("GL:" + toX + "-" + toY);			// retrieve the targeted tile
 		GameSpace t = toLoc.GetComponent<GameSpace>();
-		LocationDetails details = t.GetLocationInformation();
-		
 		t.SetOwnerFromPlayerNumber(playerManager.GetCurrentPlayerNumber());
 		
 		// subtract one alteration and enable movements or disable movements

@@ -1328,12 +1328,10 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		} else {
 			 
 			 GameObject theTarget = GameObject.Find( "GL:"+ selectedTileX + "-" + selectedTileY );
-			 GameSpace locationModel = theTarget.GetComponent<GameSpace>();
-			 LocationDetails targetDetails = locationModel.GetLocationInformation();
 			
 			
 			 // list to contain moves and shots
-			 ArrayList selections = new ArrayList();
+			 ArrayList selections;
 			 
 			 /*
 			  *	
@@ -1429,13 +1427,12 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						ArrayList moves =  DetermineMoves(selections, selectedLocation.tag, unitMoves);
 						
 						// Determine if a space is: Shootable for hunters
-						ArrayList shots = new ArrayList();
 						if( shotRange > 0 ){
 							
 							// Only Hunters add shot targets here, taken from the ring exactly
 							// shotRange away, on top of their normal moves.
 							if ( selectedLocation.tag.Contains( "Hunter" ) ){
-								shots =  DetermineShots(selectedTileX, selectedTileY, selectedLocation.tag, shotRange, true );
+								ArrayList shots =  DetermineShots(selectedTileX, selectedTileY, selectedLocation.tag, shotRange, true );
 								moves.AddRange(shots);
 							}
 							
@@ -1549,10 +1546,9 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		// New lists for targets that are traversable and all spaces passed in.		
 		ArrayList shots = new ArrayList();		
-		ArrayList selections = new ArrayList();
 		Move singleShot = new Move();
 					
-		selections = GetAdjacentLocations( x, y );
+		ArrayList selections = GetAdjacentLocations( x, y );
 		
 		// Determine if a space is: Shootable
 		foreach( LocationDetails aLocation in selections )
@@ -1713,8 +1709,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		UpdateTooltip( "AI Turn" );
 		
-		int extraAction = 0;
-		
 		GameObject selectedLocation = GameObject.Find( "Unit:" + theEvent.fromX + "-" + theEvent.fromY );
 		if( selectedLocation != null){
 			// During playback the unit is selected so it is highlighted. The selection coordinates
@@ -1729,7 +1723,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		switch( theEvent.action ){
 		case 0: // move
 			
-			extraAction = unitManager.MoveUnit( theEvent.fromX, theEvent.fromY, 
+			unitManager.MoveUnit( theEvent.fromX, theEvent.fromY, 
 									  		    theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			audio.PlayOneShot(UnitMove);
 		break;
@@ -1743,7 +1737,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		case 1: // attack
 		
-			extraAction = unitManager.AttackUnit( theEvent.fromX, theEvent.fromY,
+			unitManager.AttackUnit( theEvent.fromX, theEvent.fromY,
 								 		theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			
 			if( theEvent.unitType.Contains("Striker") ) {
@@ -1760,7 +1754,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		case 2: // fly
 		
-			extraAction = unitManager.FlyUnit( theEvent.fromX, theEvent.fromY,
+			unitManager.FlyUnit( theEvent.fromX, theEvent.fromY,
 											   theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			
 			audio.PlayOneShot(FlySound);
@@ -1808,7 +1802,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		break;
 		
 		case 9:
-			extraAction = AlterLand( theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY );
+			AlterLand( theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY );
 			audio.PlayOneShot(AlterLandSound);
 			
 			SpendMana( "land" );
@@ -1816,13 +1810,13 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			break;
 		
 		case 10:
-			extraAction = AlterObstacle(theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY);
+			AlterObstacle(theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY);
 			audio.PlayOneShot(AlterObstacleSound);
 			SpendMana( "obstacle" );
 		break;
 		
 		case 11:
-			extraAction = StealLand(theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY);
+			StealLand(theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY);
 			audio.PlayOneShot(LandStealSound);
 			SpendMana( "landsteal" );
 		break;
@@ -2029,7 +2023,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	private bool CheckBridge( LocationDetails location, List<LocationDetails> previousSpaces ){
 		
 		bool isOk = true;
-		ArrayList selections = new ArrayList();
 		
 		if( location != null ){
 		
@@ -2039,7 +2032,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			// make sure space is not empty and either it's a space connected to another bridge piece or
 			// a space connected to another land piece
 			
-			selections = GetAdjacentLocations( location.tileX, location.tileY );
+			ArrayList selections = GetAdjacentLocations( location.tileX, location.tileY );
 			foreach( LocationDetails aSpace in selections ){
 				
 				// second bit prevents checking area we've already looked at
@@ -2888,7 +2881,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	 */
 	
 	private void SetAddUnitState(string unitType){
-		ArrayList moveTargets = new ArrayList();
 		Move aTarget = new Move();
 		gameState.Reset();
 		
@@ -2921,7 +2913,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		// don't allow bridges to hang off tile - waste of mana
 		// holds direction names
-		ArrayList moveTargets = new ArrayList();
 		ArrayList adjacentLocations = new ArrayList();
 		
 		Move aTarget = new Move();
@@ -2975,20 +2966,15 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		gameState.landStealSelect = false;
 		gameState.alterLandSelect = true;
 		
-		int range = gameState.selectedShotRange;
-		
 		// gets spaces in front of walker + adjacent
-		ArrayList shot2Moves = new ArrayList();
-		ArrayList shot3Moves = new ArrayList();
-		ArrayList shot1Moves = new ArrayList();
 		ArrayList allMoves = new ArrayList();
 		
 		// Alter land combines the ring at distance 3, the ring at distance 2 and the adjacent
 		// spaces. This covers every space from 1 to 3 away, whatever the selected unit's shot
 		// range.
-		shot2Moves = DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", 3, true );
-		shot3Moves =  DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", 2, true );
-		shot1Moves =  DetermineWalkerCloseShots( gameState.selectedX, gameState.selectedY );
+		ArrayList shot2Moves = DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", 3, true );
+		ArrayList shot3Moves =  DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", 2, true );
+		ArrayList shot1Moves =  DetermineWalkerCloseShots( gameState.selectedX, gameState.selectedY );
 		
 		allMoves.AddRange( shot2Moves );
 		allMoves.AddRange( shot3Moves );
@@ -3013,7 +2999,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		GameObject selectedTarget = GameObject.Find("GL:"+toX+"-"+toY); // Tile
 		GameSpace locationModel = selectedTarget.GetComponent<GameSpace>();
-		LocationDetails targetDetails = locationModel.GetLocationInformation();
 		
 		if( selectedTarget.tag.Contains( "EmptySpace" ) ) {
 			if( toY % 2 == 0 ){
@@ -3062,9 +3047,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		int range = gameState.selectedShotRange;
 		// gets spaces in front of walker + adjacent
 	
-		ArrayList allMoves = new ArrayList();
-		
-		allMoves =  DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", range, false );
+		ArrayList allMoves =  DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", range, false );
 		
 		gameState.selectionTargetMoves = allMoves;
 		foreach (Move option in allMoves)
@@ -3119,9 +3102,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		int range = gameState.selectedShotRange;
 		// gets spaces in front of walker + adjacent
 	
-		ArrayList allMoves = new ArrayList();
-		
-		allMoves =  DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", range, false );
+		ArrayList allMoves =  DetermineShots( gameState.selectedX, gameState.selectedY, "Walker", range, false );
 		
 		gameState.selectionTargetMoves = allMoves;
 		foreach (Move option in allMoves)
@@ -3138,7 +3119,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		GameObject selectedTarget = GameObject.Find("GL:"+toX+"-"+toY); // Tile
 		GameSpace locationModel = selectedTarget.GetComponent<GameSpace>();
-		LocationDetails targetDetails = locationModel.GetLocationInformation();
 		
 		// Land steal changes ownership only and leaves the tile and obstacle as they are.
 		locationModel.SetOwnerFromPlayerNumber( playerManager.GetCurrentPlayerNumber() );
@@ -3366,7 +3346,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		GUI.Label(new Rect(130,532,200, 30), "XP Earned");
 		GUI.Label(new Rect(130,570,200, 30), "Trisks Earned");
 		
-		currentPlayer = playerManager.GetCurrentPlayer();
 		string playerColor = currentPlayer.color;
 		bool campaignWinner = currentPlayer.campaignWinner;
 		GUI.Label(new Rect(410,226,200, 30), currentPlayer.color );
@@ -3376,8 +3355,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		GUI.Label(new Rect(410,342,200, 30), currentPlayer.stat_mana_spent.ToString());
 		
 		// Unspent mana is lifetime generated minus lifetime spent, not the mana held this turn.
-		int manBarLeft = currentPlayer.stat_mana_gen - currentPlayer.stat_mana_spent;
-		GUI.Label(new Rect(410,380,200, 30), manBarLeft.ToString() );
+		int unspentMana = currentPlayer.stat_mana_gen - currentPlayer.stat_mana_spent;
+		GUI.Label(new Rect(410,380,200, 30), unspentMana.ToString() );
 		GUI.Label(new Rect(410,418,200, 30), currentPlayer.stat_units_placed.ToString() );
 		GUI.Label(new Rect(410,456,200, 30), currentPlayer.stat_units_captured.ToString() );
 		GUI.Label(new Rect(410,494,200, 30), currentPlayer.stat_units_upgraded.ToString() );
@@ -3409,8 +3388,6 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 			currentPlayer = playerManager.defeatList[i];
 			
-			expEarned = 0; triskEarned = 0;
-			
 			expEarned = currentPlayer.stat_units_captured + currentPlayer.stat_land_created + 
 						( currentPlayer.stat_mana_spent / 10 )  ;
 			triskEarned = Mathf.FloorToInt( expEarned / 20f );
@@ -3428,8 +3405,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			GUI.Label(new Rect(startX,startY,200, 30), currentPlayer.stat_mana_spent.ToString());
 			startY = startY + 38;
 			
-			manBarLeft = currentPlayer.stat_mana_gen - currentPlayer.stat_mana_spent;
-			GUI.Label(new Rect(startX,startY,200, 30), manBarLeft.ToString() );
+			unspentMana = currentPlayer.stat_mana_gen - currentPlayer.stat_mana_spent;
+			GUI.Label(new Rect(startX,startY,200, 30), unspentMana.ToString() );
 			startY = startY + 38;
 			GUI.Label(new Rect(startX,startY,200, 30), currentPlayer.stat_units_placed.ToString() );
 			startY = startY + 38;

@@ -343,8 +343,7 @@ public class GameSpace : MonoBehaviour {
 	private void SetRelicMoteColor(string owner){
 		// The old motes are destroyed before the new ones are made, so each relic has only one
 		// mote system.
-		var temp = currentMotes;
-		Destroy (temp.gameObject);
+		Destroy (currentMotes.gameObject);
 		// Matches by colour name in the tag, so it works for both owner and WithRelic tags; an
 		// unmatched tag leaves no motes.
 		if(owner.Contains ("Blue")){
@@ -507,12 +506,12 @@ public class GameSpace : MonoBehaviour {
 			pos.x = pos.x + xoffset;
 			// Rises for 0.3 seconds, then falls for 1.8 seconds and destroys itself, so no leaves
 			// are left behind.
-			OTTween mytween = new OTTween(leafSprite, 0.3f, OTEasing.Linear).Tween("position", pos , OTEasing.SineOut).OnFinish(delegate(OTTween tween) {
+			new OTTween(leafSprite, 0.3f, OTEasing.Linear).Tween("position", pos , OTEasing.SineOut).OnFinish(delegate(OTTween tween) {
 				Vector2 pos2 = leafSprite.position;
 				// Falls 60 to 90 units against a rise of 10 to 90, so leaves usually end below
 				// where they started.
 				pos2.y = pos2.y-Mathf.Floor(Random.Range(60,90)); //float down faster than it went up (gravity!)
-				OTTween mytween2 = new OTTween(leafSprite, 1.8f, OTEasing.Linear).Tween("position", pos2 , OTEasing.Linear).OnFinish(delegate(OTTween mytween3) {
+				new OTTween(leafSprite, 1.8f, OTEasing.Linear).Tween("position", pos2 , OTEasing.Linear).OnFinish(delegate(OTTween mytween3) {
 					Destroy(leafSprite);
 				});
 			});

@@ -11,7 +11,6 @@ public class MoveView : MonoBehaviour {
 	}
 
     public void MoveToScreen( string screenTo ) {
-        OTView currentView = GetComponent<OTView>();
         switch ( screenTo ) {
             case "mainmenu":
                 iTween.MoveTo( gameObject, iTween.Hash( "x", 0, "y", 0, "time", 2, "onComplete", "DoneMoving", "onCompleteTarget", gameObject, "onStart", "MovingStarted", "onStartTarget", gameObject));

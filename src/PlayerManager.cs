@@ -350,7 +350,6 @@ public class PlayerManager : MonoBehaviour {
 	}
 
 	public int GetMyPlayerNumber() {
-		List<Player> l = new List<Player>();
 		int result = -1;
 
 		for(int i = 0; i < playerList.Count; i++) {

@@ -233,9 +233,6 @@ public class UnitManager : MonoBehaviour
 	{
 		// Unlike AttackUnit, nothing at the target is destroyed here.
 		GameObject theUnit = GameObject.Find("Unit:" + fromX + "-" + fromY);
-		GameObject theDeadUnit = GameObject.Find("Unit:" + toX + "-" + toY);
-		GameObject newDestination = GameObject.Find("GL:" + toX + "-" + toY);
-		GameSpace theLandTile = newDestination.GetComponent<GameSpace>();
 		
 		if(MoveUnit(fromX, fromY, playerNumber, toX, toY) > -1)
 		{
@@ -350,7 +347,6 @@ public class UnitManager : MonoBehaviour
 	{
 		GameObject theUnit = GameObject.Find ("Unit:" + x + "-" + y);
 		UnitStatus theStatus = theUnit.GetComponent<UnitStatus>();
-		OTSprite theSprite = theUnit.GetComponent<OTSprite>();
 		
 		string animal = GetAnimalForUnit(typeTag);
 		
@@ -494,8 +490,6 @@ public class UnitManager : MonoBehaviour
 					continue;
 				}
 				
-				UnitStatus theStatus = theUnit.GetComponent<UnitStatus>();
-				
 				// Matching uses Contains, so ownerTag is a colour prefix such as "Blue".
 				if(!theUnit.tag.Contains(ownerTag))
 				{
@@ -576,7 +570,7 @@ public class UnitManager : MonoBehaviour
 							theStatus.actions = GetUnitMoves(theUnit.tag);
 							theStatus.upgradedThisTurn = false;
 							
-							if(theUnit.tag.Contains("Turtle") && theUnit.tag.Contains("Turtle"))
+							if(theUnit.tag.Contains("Turtle"))
 							{
 								ChangeUnitBack(theUnit);
 							}
@@ -609,8 +603,6 @@ public class UnitManager : MonoBehaviour
 					GameObject theUnit = GameObject.Find("Unit:" + testX + "-" + testY);
 					if(theUnit != null)
 					{
-						UnitStatus theStatus = theUnit.GetComponent<UnitStatus>();
-						
 						if(theUnit.tag.Contains(ownerTag))
 						{
 							// DestroyUnit looks the unit up again by name. Destroy takes effect at
@@ -627,8 +619,6 @@ public class UnitManager : MonoBehaviour
 					GameObject theUnit = GameObject.Find("Unit:" + testX + "-" + testY);
 					if(theUnit != null)
 					{
-						UnitStatus theStatus = theUnit.GetComponent<UnitStatus>();
-						
 						if(theUnit.tag.Contains(ownerTag))
 						{
 							DestroyUnit(testX, testY);

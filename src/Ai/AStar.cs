@@ -100,7 +100,6 @@ namespace Ai{
 			//that means there are no moves
 			if(bestChainTile == null || bestChainTile.parent == null)return null;
 			//we need to work backwards to the start, but while we are pulling back the reset parent/child relationships, we also need to remember what tile is supposed to be transforming.
-			AStarTile oldChildTile = null;
 			// Walks back to the first step after the start. Every tile on the way gets a child
 			// link and the transform flag, once any later step needs it.
 			bool transform = bestChainTile.requiresTransforming ||  bestChainTile.parent.requiresTransforming;

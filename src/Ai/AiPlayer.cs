@@ -99,7 +99,6 @@ namespace Ai{
 			ArrayList units = new ArrayList(){"Hunter", "Guardian", "Striker"};
 			AiSimUnit bestUnit = null;
 			double bestScore = double.MinValue;
-			ArrayList bestActions = new ArrayList();
 			ArrayList gameSpaces = new ArrayList();
 			// Candidate spawn spaces are the player's own tiles ("<color>Owner") that have no unit
 			// on them.
@@ -141,7 +140,6 @@ namespace Ai{
 					double score = unitType.DetermineBestAction(actions);
 					if(score > bestScore) {
 						bestScore = score;
-						bestActions = actions;
 						bestUnit = spawnUnit;
 					}
 
