@@ -2344,9 +2344,9 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		List<int> units = new List<int>();
 		
 		// New algorhythm to loop rows an cols and create the nested contents
-		for(r = 0; r < 13; r++){
+		for(r = 0; r < rows; r++){
 			if(r % 2 == 0) {
-				for(i = 0; i < 7; i++){
+				for(i = 0; i < longCols; i++){
 					
 					GameObject locationContainer = GameObject.Find( "GL:" + i + "-" + r );
 					GameSpace locationComponent = locationContainer.GetComponent<GameSpace>();
@@ -2385,7 +2385,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					}
 				}
 			} else {
-				for(i = 0; i < 6; i++){
+				for(i = 0; i < shortCols; i++){
 					GameObject locationContainer = GameObject.Find( "GL:" + i + "-" + r  );
 					GameSpace locationComponent = locationContainer.GetComponent<GameSpace>();
 						
@@ -2566,7 +2566,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		// For tracking where to position each location
 		int i;
 		int r = 0;
-		for(r = 0; r < 13; r++){
+		for(r = 0; r < rows; r++){
 			if(r % 2 == 0) {
 				for(i = 0; i < longCols; i++){
 					GameObject locationContainer = GameObject.Find ("GL:" + i + "-" + r );

@@ -482,7 +482,7 @@ public class GameSpace : MonoBehaviour {
 		}
 	}
 	public void PlayUnitDeathLeaves(){
-		// Produces 8 to 29 leaves, since the float range excludes 30.
+		// Produces 8 to 29 leaves, since the integer range excludes 30.
 		int maxLeaves = Mathf.FloorToInt(Random.Range(8,30));
 		for(int i = 0; i < maxLeaves; i++){
 			int d;
@@ -613,26 +613,26 @@ public class GameSpace : MonoBehaviour {
 	/// <returns>The cursor frame.</returns>
 	/// <param name="ownerNum">Owner number.</param>
 	private int GetCursorFrame(string type){
-		int ss;
+		int r;
 		switch (type){
 		case "target":
-			ss = 0;
+			r = 0;
 			break;
 		case "move":
-			ss = 1;
+			r = 1;
 			break;
 		case "attack":
 		case "shoot":
-			ss= 2;
+			r= 2;
 			break;
 		case "relic":
-			ss = 3;
+			r = 3;
 			break;
 		default:
-			ss = 0;
+			r = 0;
 			break;
 		}
-		return ss;
+		return r;
 	}
 
 	/// <summary>

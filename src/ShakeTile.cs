@@ -79,14 +79,14 @@ public class ShakeTile : MonoBehaviour {
 		}
 	}
 	void DoScore(){
-		int TriskNum = 1;
-		float ymod = -86;
-		float xpos = 202;
+		int triskNum = 1;
+		float xpos = -86;
+		float ypos = 202;
 		stats = true;
 		statsPanel.alpha = 1;
 		for(int i=1;i<4;i++){
-			// The first argument is x, so the three sprites sit at x -86, -6 and 74, with y 202.
-			OTSprite bling = OT.CreateSpriteAt("TriskBling",new Vector2(ymod,xpos));
+			// The three sprites sit at x -86, -6 and 74, with y 202.
+			OTSprite bling = OT.CreateSpriteAt("TriskBling",new Vector2(xpos,ypos));
 			
 			new OTTween(bling,0.5f,OTEasing.Linear)
 				.Tween("alpha",1f,OTEasing.Linear)
@@ -99,16 +99,16 @@ public class ShakeTile : MonoBehaviour {
 					});
 				});
 			new OTTween(bling,3.5f,OTEasing.Linear).Tween("rotation",-130f,OTEasing.Linear);
-			OTSprite TriskScore = OT.CreateSpriteAt("TriskScore",new Vector2(ymod,xpos));
-			// With TriskNum at 1, only the first sprite gets frame 0.
-			if(TriskNum >= i){
-				TriskScore.frameIndex = 0;
+			OTSprite triskScore = OT.CreateSpriteAt("TriskScore",new Vector2(xpos,ypos));
+			// With triskNum at 1, only the first sprite gets frame 0.
+			if(triskNum >= i){
+				triskScore.frameIndex = 0;
 			}else{	
-				TriskScore.frameIndex = 1;
+				triskScore.frameIndex = 1;
 			}
-			new OTTween(TriskScore,1f,OTEasing.Linear).Tween("alpha",1f,OTEasing.Linear).Wait(0.3f);
+			new OTTween(triskScore,1f,OTEasing.Linear).Tween("alpha",1f,OTEasing.Linear).Wait(0.3f);
 
-			ymod += 80;
+			xpos += 80;
 		}
 	}
 	void TransformDruid(){
@@ -153,9 +153,9 @@ public class ShakeTile : MonoBehaviour {
 			leafSprite.frameIndex = Mathf.FloorToInt(Random.Range(0,5));
 			Vector2 newPosition = leafSprite.position;
 			newPosition.y += Mathf.Floor(Random.Range(10,90));
-			float Yn = Mathf.Floor(Random.Range(10,90));
-			float XDest = direction*Yn;
-			newPosition.x += XDest;
+			float xDistance = Mathf.Floor(Random.Range(10,90));
+			float xOffset = direction*xDistance;
+			newPosition.x += xOffset;
 			// Each leaf bursts upward for 0.3s, then falls for 1.8s and is destroyed.
 			new OTTween(leafSprite,0.3f,OTEasing.Linear).Tween("position",newPosition,OTEasing.SineOut).OnFinish((OTTween tween)=>{
 				Vector2 newFallPos = leafSprite.position;

@@ -469,17 +469,17 @@ public class UnitManager : MonoBehaviour
 		ArrayList localUnits = new ArrayList();
 		
 		// The board has 13 rows. Even rows have 7 columns and odd rows have 6.
-		for(int y = 0; y < 13; y++)
+		for(int y = 0; y < GameController.rows; y++)
 		{
 			int testX = 0;
 			
 			if(y % 2 == 0)
 			{
-				testX = 7;
+				testX = GameController.longCols;
 			}
 			else
 			{
-				testX = 6;
+				testX = GameController.shortCols;
 			}
 			
 			for(int x = 0; x < testX; x++)
@@ -519,11 +519,11 @@ public class UnitManager : MonoBehaviour
 		EnableUnitsFromTag(ownerTag + "Turtle");
 		
 		//enable upgraded units back to their original types and enable base units
-		for(testY = 0; testY < 13; testY++)
+		for(testY = 0; testY < GameController.rows; testY++)
 		{
 			if(testY % 2 == 0)
 			{
-				for(testX = 0; testX < 7; testX++)
+				for(testX = 0; testX < GameController.longCols; testX++)
 				{
 					GameObject theUnit = GameObject.Find("Unit:" + testX + "-" + testY);
 					if(theUnit != null)
@@ -556,7 +556,7 @@ public class UnitManager : MonoBehaviour
 			}
 			else 
 			{
-				for(testX = 0; testX < 6; testX++)
+				for(testX = 0; testX < GameController.shortCols; testX++)
 				{
 					GameObject theUnit = GameObject.Find("Unit:" + testX + "-" + testY);
 					if(theUnit != null)
@@ -594,11 +594,11 @@ public class UnitManager : MonoBehaviour
 		int testX = 0;
 		int testY = 0;
 		
-		for(testY = 0; testY < 13; testY++)
+		for(testY = 0; testY < GameController.rows; testY++)
 		{
 			if(testY % 2 == 0)
 			{
-				for(testX = 0; testX < 7; testX++)
+				for(testX = 0; testX < GameController.longCols; testX++)
 				{
 					GameObject theUnit = GameObject.Find("Unit:" + testX + "-" + testY);
 					if(theUnit != null)
@@ -614,7 +614,7 @@ public class UnitManager : MonoBehaviour
 			}
 			else 
 			{
-				for(testX = 0; testX < 6; testX++)
+				for(testX = 0; testX < GameController.shortCols; testX++)
 				{
 					GameObject theUnit = GameObject.Find("Unit:" + testX + "-" + testY);
 					if(theUnit != null)
