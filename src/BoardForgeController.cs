@@ -308,8 +308,8 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				for (i=0; i < longCols; i++) {
 					GameObject gloc = GameObject.Find("GL:" + i + "-" + r);
 					if(gloc != null){
-						GameSpace tt = gloc.GetComponent<GameSpace>();
-						Destroy(tt);
+						GameSpace gs = gloc.GetComponent<GameSpace>();
+						Destroy(gs);
 						Destroy(gloc);
 					}
 					unitManager.DestroyUnit(i,r);
@@ -318,8 +318,8 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				for (i=0; i < shortCols; i++) {
 					GameObject gloc = GameObject.Find("GL:" + i + "-" + r);
 					if(gloc != null){
-						GameSpace tt = gloc.GetComponent<GameSpace>();
-						Destroy(tt);
+						GameSpace gs = gloc.GetComponent<GameSpace>();
+						Destroy(gs);
 						Destroy(gloc);
 					}
 					unitManager.DestroyUnit(i,r);
@@ -358,9 +358,9 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 			if(m.cursor != "noMove"){ // we are in range, but what move is it, yo
 				
 				GameObject toLoc = GameObject.Find("GL:" + x + "-" + y);			// retrieve the targeted tile
-				GameSpace dd = toLoc.GetComponent<GameSpace>();
+				GameSpace gs = toLoc.GetComponent<GameSpace>();
 				
-				dd.CreateTile(tilesetName, 3);
+				gs.CreateTile(tilesetName, 3);
 				audio.PlayOneShot(BuildBridge);
 				
 				SpendMana("Bridge");
@@ -709,16 +709,16 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				for (i=0; i < longCols; i++) {
 					GameObject gloc = GameObject.Find("GL:" + i + "-" + r);
 					if(gloc != null){
-						GameSpace tt = gloc.GetComponent<GameSpace>();
-						tt.SetCursor (-1);
+						GameSpace gs = gloc.GetComponent<GameSpace>();
+						gs.SetCursor (-1);
 					}
 				}
 			} else {
 				for (i=0; i < shortCols; i++) {
 					GameObject gloc = GameObject.Find("GL:" + i + "-" + r);
 					if(gloc != null){
-						GameSpace tt = gloc.GetComponent<GameSpace>();
-						tt.SetCursor (-1);
+						GameSpace gs = gloc.GetComponent<GameSpace>();
+						gs.SetCursor (-1);
 					}
 				}	
 			}
@@ -1125,9 +1125,9 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		} else {
 			// The integer overload of Random.Range excludes its max, so obstacle types are 6 to
 			// 10. Floor leaves that integer unchanged.
-			int toCreateTileType = (int)Mathf.Floor(Random.Range(6,11));
-			print(toCreateTileType);
-			t.CreateObstacle(tilesetName, toCreateTileType);		// create an create land on the landboard
+			int obstacleType = (int)Mathf.Floor(Random.Range(6,11));
+			print(obstacleType);
+			t.CreateObstacle(tilesetName, obstacleType);		// create an create land on the landboard
 			t.SetOwner(-1);
 		}
 		

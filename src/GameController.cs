@@ -853,11 +853,11 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				
 				// Example of the figure in brackets: a player who has generated 120 mana shows
 				// floor(120 * 0.1) = 12. Anything under 5 shows as 5.
-				int defeatedPEarner = Mathf.FloorToInt( thePlayer.stat_mana_gen * defeatedPlayerManaBonusPercent );
-				if( defeatedPEarner < 5 ) defeatedPEarner = 5;
+				int bonusMana = Mathf.FloorToInt( thePlayer.stat_mana_gen * defeatedPlayerManaBonusPercent );
+				if( bonusMana < 5 ) bonusMana = 5;
 				
 				GUI.Label(new Rect(xloc,yloc,350, 26), manaValue.ToString() + "/" + thePlayer.stat_mana_gen.ToString()
-					 + " (+" + defeatedPEarner.ToString() + ")" );
+					 + " (+" + bonusMana.ToString() + ")" );
 
 			} else {
 				
@@ -3074,8 +3074,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 		} else {
 			// The integer Random.Range excludes its maximum, so new obstacles are types 6 to 10.
-			int typer = (int)Mathf.Floor(UnityEngine.Random.Range(6, 11));
-			locationModel.CreateObstacle( tilesetName, typer );
+			int obstacleType = (int)Mathf.Floor(UnityEngine.Random.Range(6, 11));
+			locationModel.CreateObstacle( tilesetName, obstacleType );
 			locationModel.SetOwner( -1 ); // Create as an unowned piece
 		}
 		
@@ -3299,8 +3299,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		bgTintTexture.size = new Vector2(Screen.width, Screen.height);
 		
 		GameObject manaDisplayMon = GameObject.Find ("ManaDisplay");
-		GUIText moreManaBS = manaDisplayMon.GetComponent<GUIText>();
-		moreManaBS.enabled = false;
+		GUIText manaText = manaDisplayMon.GetComponent<GUIText>();
+		manaText.enabled = false;
 	
 		tooltip.enabled = false;
 		TileInfo.textOn = false;

@@ -30,9 +30,9 @@ public class UnitManager : MonoBehaviour
 		OTSprite unitSprite;
 		
 		GameObject parentTile = GameObject.Find("GL:" + gameX + "-" + gameY);
-		float newY_x = parentTile.transform.position.y - 13f;
+		float newY = parentTile.transform.position.y - 13f;
 		
-		Vector2 cp = new Vector2(parentTile.transform.position.x, newY_x);
+		Vector2 cp = new Vector2(parentTile.transform.position.x, newY);
 		
 		unitSprite = OT.CreateSpriteAt("Unit", cp);
 		// Rows further down get a more negative depth, so lower units draw in front. For example,
@@ -56,9 +56,9 @@ public class UnitManager : MonoBehaviour
 		OTSprite unitSprite;
 		
 		GameObject parentTile = GameObject.Find("GL:" + gameX + "-" + gameY);
-		float newY_x = parentTile.transform.position.y - 13f;
+		float newY = parentTile.transform.position.y - 13f;
 		
-		Vector2 cp = new Vector2(parentTile.transform.position.x, newY_x);
+		Vector2 cp = new Vector2(parentTile.transform.position.x, newY);
 		
 		unitSprite = OT.CreateSpriteAt("Unit", cp);
 		unitSprite.depth = baseDepth + (-gameY - 1);
@@ -85,9 +85,9 @@ public class UnitManager : MonoBehaviour
 		OTSprite unitSprite;
 		
 		GameObject parentTile = GameObject.Find("GL:" + gameX + "-" + gameY);
-		float newY_x = parentTile.transform.position.y - 13f;
+		float newY = parentTile.transform.position.y - 13f;
 		
-		Vector2 cp = new Vector2(parentTile.transform.position.x, newY_x);
+		Vector2 cp = new Vector2(parentTile.transform.position.x, newY);
 		
 		unitSprite = OT.CreateSpriteAt("Unit", cp);
 		unitSprite.depth = baseDepth + (-gameY - 1);
@@ -109,13 +109,13 @@ public class UnitManager : MonoBehaviour
 		if(unitSprite.tag.Contains("Walker"))
 		{
 			// The count includes the unit just created, because it already carries the tag.
-			GameObject[] tw1u = GameObject.FindGameObjectsWithTag(unitSprite.tag);
-			int twCount = tw1u.Length;
-			string turtleCheck = color + "Turtle";
-			tw1u = GameObject.FindGameObjectsWithTag(turtleCheck);
-			twCount += tw1u.Length;
+			GameObject[] taggedUnits = GameObject.FindGameObjectsWithTag(unitSprite.tag);
+			int walkerAndTurtleCount = taggedUnits.Length;
+			string turtleTag = color + "Turtle";
+			taggedUnits = GameObject.FindGameObjectsWithTag(turtleTag);
+			walkerAndTurtleCount += taggedUnits.Length;
 			
-			if(twCount < 2)
+			if(walkerAndTurtleCount < 2)
 			{
 				us.actions = GetUnitMoves("Walker");
 				us.enabled = true;
