@@ -1190,7 +1190,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					audio.PlayOneShot(UnitMove);
 					if( MapManager.Instance.gameNetwork == "network" ){
 						eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-													   selectedTileX, selectedTileY, gameState.selectedOwner, 0 );
+													   selectedTileX, selectedTileY, gameState.selectedOwner, (int)TurnEvent.eventType.move );
 					}
 				    break;
 				  case "attack":
@@ -1209,7 +1209,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					if( MapManager.Instance.gameNetwork == "network" ){
 						eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
 													   selectedTileX, selectedTileY, gameState.selectedType,
-													   gameState.selectedOwner, 1 );
+													   gameState.selectedOwner, (int)TurnEvent.eventType.attack );
 					}
 				    break;
 				  case "fly":
@@ -1218,7 +1218,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					
 					if( MapManager.Instance.gameNetwork == "network" ){
 						eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-													   selectedTileX, selectedTileY, gameState.selectedOwner, 2 );
+													   selectedTileX, selectedTileY, gameState.selectedOwner, (int)TurnEvent.eventType.fly );
 					}
 					unitManager.ChangeUnitBack( selectedTileX, selectedTileY );
 				    break;
@@ -1229,7 +1229,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					
 					if( MapManager.Instance.gameNetwork == "network" ){
 						eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-													   selectedTileX, selectedTileY, gameState.selectedOwner, 3 );
+													   selectedTileX, selectedTileY, gameState.selectedOwner, (int)TurnEvent.eventType.shoot );
 					}
 					playerManager.CountCapture();
 				    break;
@@ -1238,7 +1238,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					
 					if( MapManager.Instance.gameNetwork == "network" ){
 						eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-													   selectedTileX, selectedTileY, gameState.selectedOwner, 4 );
+													   selectedTileX, selectedTileY, gameState.selectedOwner, (int)TurnEvent.eventType.relic );
 					}
 					audio.PlayOneShot(CaptureRelic);
 				    break;
@@ -1249,7 +1249,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						
 						if( MapManager.Instance.gameNetwork == "network" ){
 							eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-														   selectedTileX, selectedTileY, gameState.selectedOwner, 9 );
+														   selectedTileX, selectedTileY, gameState.selectedOwner, (int)TurnEvent.eventType.castLand );
 						}
 						// After a cast the follow-up selection goes back to the casting unit's own
 						// space rather than the target. This lets a Walker with actions left cast
@@ -1266,7 +1266,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						
 						if( MapManager.Instance.gameNetwork == "network" ){
 							eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-														   selectedTileX, selectedTileY, gameState.selectedOwner, 10 );
+														   selectedTileX, selectedTileY, gameState.selectedOwner, (int)TurnEvent.eventType.castObstacle );
 						}
 						selectedTileX = gameState.selectedX;
 						selectedTileY = gameState.selectedY;
@@ -1281,7 +1281,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						
 						if( MapManager.Instance.gameNetwork == "network" ){
 							eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-														   selectedTileX, selectedTileY, gameState.selectedOwner, 11 );
+														   selectedTileX, selectedTileY, gameState.selectedOwner, (int)TurnEvent.eventType.castLandSteal );
 						}
 						selectedTileX = gameState.selectedX;
 						selectedTileY = gameState.selectedY;
@@ -1362,7 +1362,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					
 					if( MapManager.Instance.gameNetwork == "network" ){
 						eventManager.PackageTurnEvent( selectedTileX,selectedTileY, 
-													   "Bridge", playerManager.GetCurrentPlayerNumber(), 5 );
+													   "Bridge", playerManager.GetCurrentPlayerNumber(), (int)TurnEvent.eventType.bridge );
 					}
 					
 					gameState.Reset();
@@ -1385,7 +1385,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					
 					if( MapManager.Instance.gameNetwork == "network" ){
 						eventManager.PackageTurnEvent( selectedTileX,selectedTileY, gameState.addUnitType,
-													   playerManager.GetCurrentPlayerNumber(), 6 );
+													   playerManager.GetCurrentPlayerNumber(), (int)TurnEvent.eventType.addUnit );
 					}
 					
 					gameState.Reset();
@@ -1717,25 +1717,23 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			gameState.unitSelected = true;	
 		}
 		
-		// Action codes are shared with PackageTurnEvent in SelectTile: 0 move, 1 attack, 2 fly, 3
-		// shoot, 4 relic, 5 bridge, 6 spawn, 7 change, 9 alter land, 10 alter obstacle, 11 land
-		// steal and 12 end turn. Both sides must use the same numbers.
+		// Action codes are the TurnEvent.eventType values that SelectTile passes to PackageTurnEvent.
 		switch( theEvent.action ){
-		case 0: // move
+		case (int)TurnEvent.eventType.move: // move
 			
 			unitManager.MoveUnit( theEvent.fromX, theEvent.fromY, 
 									  		    theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			audio.PlayOneShot(UnitMove);
 		break;
 		
-		case 7: // change
+		case (int)TurnEvent.eventType.toAnimal: // change
 			
 			ChangeUnitPlayback( theEvent );
 
 			
 		break;
 		
-		case 1: // attack
+		case (int)TurnEvent.eventType.attack: // attack
 		
 			unitManager.AttackUnit( theEvent.fromX, theEvent.fromY,
 								 		theEvent.playerNumber, theEvent.toX, theEvent.toY );
@@ -1752,7 +1750,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 		break;
 		
-		case 2: // fly
+		case (int)TurnEvent.eventType.fly: // fly
 		
 			unitManager.FlyUnit( theEvent.fromX, theEvent.fromY,
 											   theEvent.playerNumber, theEvent.toX, theEvent.toY );
@@ -1762,7 +1760,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 		break;
 		
-		case 3: // shoot
+		case (int)TurnEvent.eventType.shoot: // shoot
 		
 			unitManager.ShootUnit( theEvent.fromX, theEvent.fromY, theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			audio.PlayOneShot(HunterShoot);
@@ -1771,14 +1769,14 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		break;
 		
-		case 4: // capture relic
+		case (int)TurnEvent.eventType.relic: // capture relic
 		
 			unitManager.CaptureRelic( theEvent.fromX, theEvent.fromY, theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			audio.PlayOneShot(CaptureRelic);
 			
 		break;
 		
-		case 6: // spawn unit
+		case (int)TurnEvent.eventType.addUnit: // spawn unit
 		
 			unitManager.SpawnUnit( theEvent.unitType, playerManager.GetPlayerColor( theEvent.playerNumber ), 
 								    theEvent.fromX, theEvent.fromY ); 
@@ -1789,7 +1787,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 		break;
 		
-		case 5: // create bridge
+		case (int)TurnEvent.eventType.bridge: // create bridge
 		
 			GameObject emptyLand = GameObject.Find( "GL:" + theEvent.fromX + "-" + theEvent.fromY );
 			GameSpace locationModel2 = emptyLand.GetComponent<GameSpace>();
@@ -1801,7 +1799,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				
 		break;
 		
-		case 9:
+		case (int)TurnEvent.eventType.castLand:
 			AlterLand( theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY );
 			audio.PlayOneShot(AlterLandSound);
 			
@@ -1809,19 +1807,19 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 			break;
 		
-		case 10:
+		case (int)TurnEvent.eventType.castObstacle:
 			AlterObstacle(theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY);
 			audio.PlayOneShot(AlterObstacleSound);
 			SpendMana( "obstacle" );
 		break;
 		
-		case 11:
+		case (int)TurnEvent.eventType.castLandSteal:
 			StealLand(theEvent.fromX,theEvent.fromY, theEvent.toX,theEvent.toY);
 			audio.PlayOneShot(LandStealSound);
 			SpendMana( "landsteal" );
 		break;
 		
-		case 12: // End Turn
+		case (int)TurnEvent.eventType.changeTurn: // End Turn
 		
 			ChangeTurn( true );
 			
@@ -1943,7 +1941,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 			if( MapManager.Instance.gameNetwork == "network" ){
 				eventManager.PackageTurnEvent( gameState.selectedX, gameState.selectedY, 
-											   gameState.selectedType, playerManager.GetCurrentPlayerNumber(), 7 );
+											   gameState.selectedType, playerManager.GetCurrentPlayerNumber(), (int)TurnEvent.eventType.toAnimal );
 			}
 			
 			// ChangeUnit returns the new animal name, which picks both the sound and the mana
@@ -2065,7 +2063,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		// this puts extravalues into the turn event - spawns, for example
 		if( MapManager.Instance.gameNetwork == "network" && !isEventPlayback ){
-			eventManager.PackageTurnEvent( 0, 0, string.Empty, playerManager.GetCurrentPlayerNumber(), 12 );
+			eventManager.PackageTurnEvent( 0, 0, string.Empty, playerManager.GetCurrentPlayerNumber(), (int)TurnEvent.eventType.changeTurn );
 			
 			// send to server - if host, this will execute events in local game
 			eventManager.SendTurnEvents();
@@ -3270,7 +3268,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		// this puts extravalues into the turn event - spawns, for example
 		if( MapManager.Instance.gameNetwork == "network" && !isEventPlayback ){
-			eventManager.PackageTurnEvent( 0, 0, string.Empty, eventManager.myPlayerNumber, 12 );
+			eventManager.PackageTurnEvent( 0, 0, string.Empty, eventManager.myPlayerNumber, (int)TurnEvent.eventType.changeTurn );
 			eventManager.SendTurnEvents();
 		} 
 		

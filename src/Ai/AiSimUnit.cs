@@ -18,8 +18,7 @@ namespace Ai{
 		}
 
 		public TurnEvent GenerateSpawnEvent(){
-			// Action 6 is the spawn event.
-			return new TurnEvent(){ action = 6, unitType = GetTag(), fromX = GetX(), fromY = GetY(), playerNumber = GetOwnerNumber()};
+			return new TurnEvent(){ action = (int)TurnEvent.eventType.addUnit, unitType = GetTag(), fromX = GetX(), fromY = GetY(), playerNumber = GetOwnerNumber()};
 		}
 	}
 }

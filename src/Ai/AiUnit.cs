@@ -67,14 +67,14 @@ namespace Ai{
 			GameObject toUnit = GameObject.Find("Unit:"+move.moveX+"-"+move.moveY);
 			GameSpace toSpace = bestSpace.GetComponent<GameSpace>();
 			LocationDetails toDetails = toSpace.GetLocationInformation();
-			// A relic on the target comes first (action 4). Otherwise action 0 moves onto an empty
-			// tile and action 1 moves onto a unit.
+			// A relic on the target comes first. Otherwise the unit moves onto an empty tile or attacks
+			// the unit there.
 			if(toDetails.hasRelic){
-				turnEvent.action = 4;
+				turnEvent.action = (int)TurnEvent.eventType.relic;
 			} else if(toUnit == null){
-				turnEvent.action = 0;
+				turnEvent.action = (int)TurnEvent.eventType.move;
 			} else {
-				turnEvent.action = 1;
+				turnEvent.action = (int)TurnEvent.eventType.attack;
 				turnEvent.unitType = GetTag();
 			}
 			return turnEvent;

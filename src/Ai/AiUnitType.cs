@@ -28,10 +28,10 @@ namespace Ai{
 			this.unit = unit;
 		}
 		public TurnEvent GenerateBridgeEvent(AStar.AStarTile tile){
-			return new TurnEvent(){fromX = tile.GetX(), fromY = tile.GetY(), action = 5, unitType = "Bridge", playerNumber = unit.GetOwnerNumber()};
+			return new TurnEvent(){fromX = tile.GetX(), fromY = tile.GetY(), action = (int)TurnEvent.eventType.bridge, unitType = "Bridge", playerNumber = unit.GetOwnerNumber()};
 		}
 		public TurnEvent GenerateTransformEvent(){
-			return new TurnEvent(){fromX = unit.GetX(), fromY = unit.GetY(), action = 7, playerNumber = unit.GetOwnerNumber(), unitType = unit.GetTag()};
+			return new TurnEvent(){fromX = unit.GetX(), fromY = unit.GetY(), action = (int)TurnEvent.eventType.toAnimal, playerNumber = unit.GetOwnerNumber(), unitType = unit.GetTag()};
 		}
 		protected ArrayList FilterToEnemyLocationsIgnoringType(ArrayList locations, ArrayList ignoreTypes){
 			ArrayList returnValue = new ArrayList();
@@ -168,16 +168,16 @@ namespace Ai{
 				LocationDetails toDetails = toSpace.GetLocationInformation();
 				GameObject toUnit = GameObject.Find("Unit:"+bestTile.GetX()+"-"+bestTile.GetY());
 				if(toDetails.hasRelic){
-					turnEvent.action = 4;
+					turnEvent.action = (int)TurnEvent.eventType.relic;
 				} else if(toUnit == null){
-					turnEvent.action = 0;
+					turnEvent.action = (int)TurnEvent.eventType.move;
 				} else {
 					if(bestTile.isMovingTo) {
-						turnEvent.action = 1;
+						turnEvent.action = (int)TurnEvent.eventType.attack;
 					} else {
 						// Action 3 attacks without moving, as in a hunter shot; action 1 moves
 						// onto the unit.
-						turnEvent.action = 3;
+						turnEvent.action = (int)TurnEvent.eventType.shoot;
 					}
 					turnEvent.unitType = unit.GetTag();
 				}
