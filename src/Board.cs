@@ -309,8 +309,7 @@ public class Board : MonoBehaviour {
 		
 		try {
 			using (StreamReader sr = new StreamReader(fullSavePath)) {
-				string line = sr.ReadToEnd();
-				return line;
+				return sr.ReadToEnd();
 			}
 		} catch (Exception e) {
 			Console.WriteLine("The file could not be read:");
