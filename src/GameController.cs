@@ -1719,10 +1719,10 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 		// Action codes are the TurnEvent.eventType values that SelectTile passes to PackageTurnEvent.
 		switch( theEvent.action ){
-		case (int)TurnEvent.eventType.move: // move
+		case (int)TurnEvent.eventType.move:
 			
 			unitManager.MoveUnit( theEvent.fromX, theEvent.fromY, 
-									  		    theEvent.playerNumber, theEvent.toX, theEvent.toY );
+								  theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			audio.PlayOneShot(UnitMove);
 		break;
 		
@@ -1733,10 +1733,10 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 		break;
 		
-		case (int)TurnEvent.eventType.attack: // attack
+		case (int)TurnEvent.eventType.attack:
 		
 			unitManager.AttackUnit( theEvent.fromX, theEvent.fromY,
-								 		theEvent.playerNumber, theEvent.toX, theEvent.toY );
+									theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			
 			if( theEvent.unitType.Contains("Striker") ) {
 				audio.PlayOneShot(StrikerAttack);
@@ -1750,17 +1750,17 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 		break;
 		
-		case (int)TurnEvent.eventType.fly: // fly
+		case (int)TurnEvent.eventType.fly:
 		
 			unitManager.FlyUnit( theEvent.fromX, theEvent.fromY,
-											   theEvent.playerNumber, theEvent.toX, theEvent.toY );
+								 theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			
 			audio.PlayOneShot(FlySound);
 			unitManager.ChangeUnitBack( theEvent.toX, theEvent.toY );
 			
 		break;
 		
-		case (int)TurnEvent.eventType.shoot: // shoot
+		case (int)TurnEvent.eventType.shoot:
 		
 			unitManager.ShootUnit( theEvent.fromX, theEvent.fromY, theEvent.playerNumber, theEvent.toX, theEvent.toY );
 			audio.PlayOneShot(HunterShoot);

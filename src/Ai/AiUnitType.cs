@@ -175,8 +175,8 @@ namespace Ai{
 					if(bestTile.isMovingTo) {
 						turnEvent.action = (int)TurnEvent.eventType.attack;
 					} else {
-						// Action 3 attacks without moving, as in a hunter shot; action 1 moves
-						// onto the unit.
+						// A target the unit does not move onto is shot from where it stands, as a
+						// hunter does.
 						turnEvent.action = (int)TurnEvent.eventType.shoot;
 					}
 					turnEvent.unitType = unit.GetTag();
