@@ -118,7 +118,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		TileInfo.textOn = true;
 		board.InitNewBoard();
 		UpdateSettings();
-		gameBackground.frameIndex = 0;
+		gameBackground.frameIndex = GetGameBackgroundForTileset(tilesetName);
 		CreateEmptyGameLocations();
 		boardState.Reset();
 		
