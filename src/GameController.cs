@@ -1353,10 +1353,10 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				if(targetLocation.cursor != "noMove"){
 
 					GameObject emptyLand = GameObject.Find( "GL:" + selectedTileX + "-" + selectedTileY );
-					GameSpace locationModel2 = emptyLand.GetComponent<GameSpace>();
+					GameSpace bridgeSpace = emptyLand.GetComponent<GameSpace>();
 					
 					
-					locationModel2.CreateBridge(tilesetName, GetAdjacentLocations( selectedTileX,selectedTileY ));
+					bridgeSpace.CreateBridge(tilesetName, GetAdjacentLocations( selectedTileX,selectedTileY ));
 					audio.PlayOneShot(BuildBridge);
 					SpendMana( "Bridge" );
 					
@@ -1444,8 +1444,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						foreach (Move option in moves)
 						{
 							GameObject highlightTile = GameObject.Find( "GL:"+ option.moveX + "-" + option.moveY);
-							GameSpace locationModel2 = highlightTile.GetComponent<GameSpace>();
-							locationModel2.SetCursor( option.cursor );
+							GameSpace highlightSpace = highlightTile.GetComponent<GameSpace>();
+							highlightSpace.SetCursor( option.cursor );
 						}
 		
 						unitManager.SelectUnit(selectedLocation, gameState.selectedX, gameState.selectedY);
@@ -1790,9 +1790,9 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		case (int)TurnEvent.eventType.bridge: // create bridge
 		
 			GameObject emptyLand = GameObject.Find( "GL:" + theEvent.fromX + "-" + theEvent.fromY );
-			GameSpace locationModel2 = emptyLand.GetComponent<GameSpace>();
+			GameSpace bridgeSpace = emptyLand.GetComponent<GameSpace>();
 			
-			locationModel2.CreateBridge(tilesetName, GetAdjacentLocations( theEvent.fromX,theEvent.fromY ));
+			bridgeSpace.CreateBridge(tilesetName, GetAdjacentLocations( theEvent.fromX,theEvent.fromY ));
 			audio.PlayOneShot(BuildBridge);
 			
 			SpendMana( "Bridge" );
@@ -2982,8 +2982,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		foreach (Move option in allMoves)
 		{
 			GameObject highlightTile = GameObject.Find( "GL:"+ option.moveX + "-" + option.moveY);
-			GameSpace locationModel2 = highlightTile.GetComponent<GameSpace>();
-			locationModel2.SetCursor( "select" );
+			GameSpace highlightSpace = highlightTile.GetComponent<GameSpace>();
+			highlightSpace.SetCursor( "select" );
 		} 
 	}
 	
@@ -3051,8 +3051,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		foreach (Move option in allMoves)
 		{
 			GameObject highlightTile = GameObject.Find( "GL:"+ option.moveX + "-" + option.moveY);
-			GameSpace locationModel2 = highlightTile.GetComponent<GameSpace>();
-			locationModel2.SetCursor( "select" );
+			GameSpace highlightSpace = highlightTile.GetComponent<GameSpace>();
+			highlightSpace.SetCursor( "select" );
 		} 
 	}
 	
@@ -3106,8 +3106,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		foreach (Move option in allMoves)
 		{
 			GameObject highlightTile = GameObject.Find( "GL:"+ option.moveX + "-" + option.moveY);
-			GameSpace locationModel2 = highlightTile.GetComponent<GameSpace>();
-			locationModel2.SetCursor( "select" );
+			GameSpace highlightSpace = highlightTile.GetComponent<GameSpace>();
+			highlightSpace.SetCursor( "select" );
 		} 
 	}
 	

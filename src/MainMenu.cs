@@ -555,16 +555,16 @@ public class MainMenu : MonoBehaviour {
     {
         // GetComponent is called on the result of Find, so these objects must exist in the scene;
         // the null check only covers a missing OTSprite component.
-        OTSprite mpScreenOption = GameObject.Find("MPButton_MainMenu").GetComponent<OTSprite>();
-        if (mpScreenOption != null)
+        OTSprite mainMenuButton = GameObject.Find("MPButton_MainMenu").GetComponent<OTSprite>();
+        if (mainMenuButton != null)
         {
-            mpScreenOption.alpha = 0f;
+            mainMenuButton.alpha = 0f;
         }
 
-        OTSprite mpScreenOption2 = GameObject.Find("MPButton_Campaign").GetComponent<OTSprite>();
-        if (mpScreenOption2 != null)
+        OTSprite campaignButton = GameObject.Find("MPButton_Campaign").GetComponent<OTSprite>();
+        if (campaignButton != null)
         {
-            mpScreenOption2.alpha = 0f;
+            campaignButton.alpha = 0f;
         }
         minimapFrame.alpha = 0f;
         minimap.alpha = 0f;
@@ -576,16 +576,16 @@ public class MainMenu : MonoBehaviour {
 
     private void ShowMPScreenUI()
     {
-        OTSprite mpScreenOption = GameObject.Find("MPButton_MainMenu").GetComponent<OTSprite>();
-        if (mpScreenOption != null)
+        OTSprite mainMenuButton = GameObject.Find("MPButton_MainMenu").GetComponent<OTSprite>();
+        if (mainMenuButton != null)
         {
-            mpScreenOption.alpha = 1f;
+            mainMenuButton.alpha = 1f;
         }
 
-        OTSprite mpScreenOption2 = GameObject.Find("MPButton_Campaign").GetComponent<OTSprite>();
-        if (mpScreenOption2 != null)
+        OTSprite campaignButton = GameObject.Find("MPButton_Campaign").GetComponent<OTSprite>();
+        if (campaignButton != null)
         {
-            mpScreenOption2.alpha = 1f;
+            campaignButton.alpha = 1f;
         }
 
         minimapFrame.alpha = 1f;
