@@ -85,29 +85,25 @@ public class Board : MonoBehaviour {
 					if (lyr.Attribute("name").Value == "ground_tiles") {
 						IEnumerable<XElement> mapTiles = lyr.Descendants ("tile");
 						foreach(XElement tl in mapTiles) {
-							int tid = Convert.ToInt32(tl.Attribute("gid").Value);
-							tileList.Add (tid);
+							tileList.Add (Convert.ToInt32(tl.Attribute("gid").Value));
 						}
 					}
 					if (lyr.Attribute("name").Value == "ownership") {
 						IEnumerable<XElement> mapOwners = lyr.Descendants ("tile");
 						foreach(XElement ol in mapOwners) {
-							int oid = Convert.ToInt32(ol.Attribute("gid").Value);
-							ownList.Add (oid);
+							ownList.Add (Convert.ToInt32(ol.Attribute("gid").Value));
 						}
 					}
 					if (lyr.Attribute("name").Value == "obstacles") {
 						IEnumerable<XElement> mapObstacles = lyr.Descendants ("tile");
 						foreach(XElement ol in mapObstacles) {
-							int oid = Convert.ToInt32(ol.Attribute("gid").Value);
-							obstList.Add (oid);
+							obstList.Add (Convert.ToInt32(ol.Attribute("gid").Value));
 						}
 					}
 					if (lyr.Attribute("name").Value == "units") {
 						IEnumerable<XElement> mapUnits = lyr.Descendants ("tile");
 						foreach(XElement ul in mapUnits) {
-							int uid = Convert.ToInt32(ul.Attribute("gid").Value);
-							unitList.Add (uid);
+							unitList.Add (Convert.ToInt32(ul.Attribute("gid").Value));
 						}
 					}
 				}
@@ -203,51 +199,47 @@ public class Board : MonoBehaviour {
 			if (dict != null) {
 				List<object> layers = dict["layers"] as List<object>;
 				for (int i = 0; i < layers.Count; i++) {
-					Dictionary<string,object> dict2 = layers[i] as Dictionary<string,object>;
-					if (dict2 != null) {
+					Dictionary<string,object> layer = layers[i] as Dictionary<string,object>;
+					if (layer != null) {
 						// Matches by Contains, not equality, so any layer name holding "units"
 						// also fills unitList.
-						if (dict2["name"].ToString().Contains("ground_tiles")) {
-							List<object> tileLayer = dict2["ground_tile_data"] as List<object>;
+						if (layer["name"].ToString().Contains("ground_tiles")) {
+							List<object> tileLayer = layer["ground_tile_data"] as List<object>;
 							if (tileLayer != null) {
 								foreach (object tile in tileLayer) {
-									int chkNum = Convert.ToInt32(tile);
-									tileList.Add(chkNum);
+									tileList.Add(Convert.ToInt32(tile));
 								}
 							} else {
 								print ("tileLayer is null");
 							}
 						}
-						if (dict2["name"].ToString().Contains("ownership")) {
-							List<object> ownerLayer = dict2["ownership_data"] as List<object>;
+						if (layer["name"].ToString().Contains("ownership")) {
+							List<object> ownerLayer = layer["ownership_data"] as List<object>;
 							if (ownerLayer != null) {
 								foreach (object own in ownerLayer) {
-									int chkNum = Convert.ToInt32(own);
-									ownList.Add(chkNum);
+									ownList.Add(Convert.ToInt32(own));
 								}
 							} else {
 								print ("ownwer layer is null");
 							}
 						}
 						
-						if (dict2["name"].ToString().Contains("obstacles")) {
-							List<object> obstacleLayer = dict2["obstacle_data"] as List<object>;
+						if (layer["name"].ToString().Contains("obstacles")) {
+							List<object> obstacleLayer = layer["obstacle_data"] as List<object>;
 							if (obstacleLayer != null) {
 								foreach (object obs in obstacleLayer) {
-									int chkNum = Convert.ToInt32(obs);
-									obstList.Add(chkNum);
+									obstList.Add(Convert.ToInt32(obs));
 								}
 							} else {
 								print ("obstacle layer is null");
 							}
 						}
 						
-						if (dict2["name"].ToString().Contains("units")) {
-							List<object> unitLayer = dict2["unit_data"] as List<object>;
+						if (layer["name"].ToString().Contains("units")) {
+							List<object> unitLayer = layer["unit_data"] as List<object>;
 							if (unitLayer != null) {
 								foreach (object unit in unitLayer) {
-									int chkNum = Convert.ToInt32(unit);
-									unitList.Add(chkNum);
+									unitList.Add(Convert.ToInt32(unit));
 								}
 							} else {
 								print ("obstacle layer is null");
