@@ -32,9 +32,9 @@ public class UnitManager : MonoBehaviour
 		GameObject parentTile = GameObject.Find("GL:" + gameX + "-" + gameY);
 		float newY = parentTile.transform.position.y - 13f;
 		
-		Vector2 cp = new Vector2(parentTile.transform.position.x, newY);
+		Vector2 spawnPos = new Vector2(parentTile.transform.position.x, newY);
 		
-		unitSprite = OT.CreateSpriteAt("Unit", cp);
+		unitSprite = OT.CreateSpriteAt("Unit", spawnPos);
 		// Rows further down get a more negative depth, so lower units draw in front. For example,
 		// gameY 4 gives -20 + (-5) = -25.
 		unitSprite.depth = baseDepth + (-gameY - 1);
@@ -58,9 +58,9 @@ public class UnitManager : MonoBehaviour
 		GameObject parentTile = GameObject.Find("GL:" + gameX + "-" + gameY);
 		float newY = parentTile.transform.position.y - 13f;
 		
-		Vector2 cp = new Vector2(parentTile.transform.position.x, newY);
+		Vector2 spawnPos = new Vector2(parentTile.transform.position.x, newY);
 		
-		unitSprite = OT.CreateSpriteAt("Unit", cp);
+		unitSprite = OT.CreateSpriteAt("Unit", spawnPos);
 		unitSprite.depth = baseDepth + (-gameY - 1);
 		unitSprite.tag = GetUnitTag(unitType);
 		unitSprite.frameIndex = GetFrameForUnitTag(unitSprite.tag);
@@ -87,9 +87,9 @@ public class UnitManager : MonoBehaviour
 		GameObject parentTile = GameObject.Find("GL:" + gameX + "-" + gameY);
 		float newY = parentTile.transform.position.y - 13f;
 		
-		Vector2 cp = new Vector2(parentTile.transform.position.x, newY);
+		Vector2 spawnPos = new Vector2(parentTile.transform.position.x, newY);
 		
-		unitSprite = OT.CreateSpriteAt("Unit", cp);
+		unitSprite = OT.CreateSpriteAt("Unit", spawnPos);
 		unitSprite.depth = baseDepth + (-gameY - 1);
 		unitSprite.tag = color + unitType;
 		unitSprite.frameIndex = GetFrameForUnitTag(unitSprite.tag);
@@ -259,14 +259,14 @@ public class UnitManager : MonoBehaviour
 		
 		if(currentUnit != null)
 		{
-			UnitStatus castUnit = currentUnit.GetComponent<UnitStatus>();
-			castUnit.selected = false;
+			UnitStatus currentStatus = currentUnit.GetComponent<UnitStatus>();
+			currentStatus.selected = false;
 		}
 		
 		if(newUnit != null)
 		{
-			UnitStatus castNewUnit = newUnit.GetComponent<UnitStatus>();
-			castNewUnit.selected = true;
+			UnitStatus newStatus = newUnit.GetComponent<UnitStatus>();
+			newStatus.selected = true;
 		}
 	}
 	
@@ -276,8 +276,8 @@ public class UnitManager : MonoBehaviour
 		
 		if(currentUnit != null)
 		{
-			UnitStatus castUnit = currentUnit.GetComponent<UnitStatus>();
-			castUnit.selected = false;
+			UnitStatus theStatus = currentUnit.GetComponent<UnitStatus>();
+			theStatus.selected = false;
 		}
 	}
 	
@@ -285,8 +285,8 @@ public class UnitManager : MonoBehaviour
 	{
 		if(theUnit != null)
 		{
-			UnitStatus castUnit = theUnit.GetComponent<UnitStatus>();
-			castUnit.selected = false;
+			UnitStatus theStatus = theUnit.GetComponent<UnitStatus>();
+			theStatus.selected = false;
 		}
 	}
 	
