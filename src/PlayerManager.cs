@@ -157,8 +157,7 @@ public class PlayerManager : MonoBehaviour {
 	}
 
 	public bool IsPlayerStillActive(int playerNumber) {
-		Player p = GetPlayer(playerNumber);
-		return p.active;
+		return GetPlayer(playerNumber).active;
 	}
 
 	public List<Player> GetActivePlayers() {
@@ -249,9 +248,7 @@ public class PlayerManager : MonoBehaviour {
 	}
 
 	public void SetCurrentPlayer(int player) {
-		int currentP = GetCurrentPlayerNumber();
-
-		if(currentP != player) {
+		if(GetCurrentPlayerNumber() != player) {
 			currentPlayer = player;
 		}
 	}
