@@ -63,8 +63,8 @@ public class EventManager : MonoBehaviour
 		// check for errors
 		if (www.error == null)
 		{
-			if (www.data.ToString().Contains("-1")) {
-				Debug.Log("Submit Error: " + www.data.ToString());
+			if (www.data.Contains("-1")) {
+				Debug.Log("Submit Error: " + www.data);
 			}
 			else {
 				Debug.Log ("Events Submitted Successfully: " + www.data);
@@ -90,9 +90,9 @@ public class EventManager : MonoBehaviour
 	private IEnumerator WaitForGetEvents (WWW getRequest) {
 		yield return getRequest;
 	    if (getRequest.error == null) {
-			if (!getRequest.data.ToString().Contains("-1")) {
+			if (!getRequest.data.Contains("-1")) {
 					
-				Dictionary<string, object> dict = MiniJSON.Json.Deserialize(getRequest.data.ToString()) as Dictionary<string, object>;
+				Dictionary<string, object> dict = MiniJSON.Json.Deserialize(getRequest.data) as Dictionary<string, object>;
 
 				if(dict != null){
 					print("Parsed JSON data into Dictionary.");
@@ -120,12 +120,12 @@ public class EventManager : MonoBehaviour
 				}
 				else {
 					Debug.Log("Dict is Null");
-					Debug.Log(getRequest.data.ToString());
+					Debug.Log(getRequest.data);
 				}
 			}
 			else {
 				Debug.Log("Errors retrieving TurnEvents.");
-				Debug.Log(getRequest.data.ToString());
+				Debug.Log(getRequest.data);
 			}
 		}
 		else {

@@ -84,8 +84,8 @@ public class MapManager : MonoBehaviour
             for(var i = 0; i < games.Count; i++)
             {
                 GameListing thisGame = new GameListing();
-                thisGame.gameID = games[i]["gameID"].Value.ToString();
-                thisGame.mapName = games[i]["mapName"].Value.ToString();
+                thisGame.gameID = games[i]["gameID"].Value;
+                thisGame.mapName = games[i]["mapName"].Value;
                 thisGame.numPlayers = games[i]["numPlayers"].AsInt;
                 thisGame.firstPlayer = games[i]["firstPlayer"].AsInt;
                 print(thisGame);
@@ -114,7 +114,7 @@ public class MapManager : MonoBehaviour
         if (request.error == null)
         {
             responseText = request.text;
-            Debug.Log(request.text.ToString());
+            Debug.Log(request.text);
         }
         else
         {
