@@ -109,10 +109,8 @@ namespace Ai{
 				if(bestChainTile.requiresTransforming){
 					transform = true;
 				}
-				AStarTile tileTmp = bestChainTile.parent;
-				AStarTile childTileTmp = bestChainTile;
-				bestChainTile = tileTmp;
-				bestChainTile.child = childTileTmp;
+				bestChainTile.parent.child = bestChainTile;
+				bestChainTile = bestChainTile.parent;
 				bestChainTile.requiresTransforming = transform;
 			}
 			return bestChainTile;

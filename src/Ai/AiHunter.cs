@@ -19,8 +19,7 @@ namespace Ai {
 		}
 
 		public override double DetermineBestAction(ArrayList actions){
-			double score = base.DetermineBestAction(actions);
-			return score;
+			return base.DetermineBestAction(actions);
 		}
 
 		public override ArrayList GetAdjacentTiles(AStar.AStarTile tile){

@@ -52,8 +52,7 @@ namespace Ai{
 				if(details.isOccupied){
 					if(details.ownerTag == unit.GetOwnerTag())
 						continue;
-					bool attacked = HasAttacked(adjTile);
-					if(attacked){
+					if(HasAttacked(adjTile)){
 						if(!HasTransformed(adjTile)){
 							// Only the first transform on a path pays bearCost.
 							adjTile.AddManaUsed(controller.bearCost);
