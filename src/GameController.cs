@@ -829,12 +829,12 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				GameObject[] playersNormalTiles = GameObject.FindGameObjectsWithTag( thePlayer.ownerTag );
 				GameObject[] playersRelicTiles = GameObject.FindGameObjectsWithTag( thePlayer.ownerTag + "WithRelic" );
 				
-				int normalTilesMana = playersNormalTiles.Length;
-				int relicTilesMana = playersRelicTiles.Length;
+				int numTiles = playersNormalTiles.Length;
+				int numRelics = playersRelicTiles.Length;
 				// This preview repeats the top-up rule of CalculatePlayerMana without changing
 				// manaBank. So it shows what each player would get next turn, not what they hold
 				// now.
-				int manaValue = ( normalTilesMana * tileManaValue ) + ( relicTilesMana * relicValue );
+				int manaValue = ( numTiles * tileManaValue ) + ( numRelics * relicValue );
 				 
 				if( manaValue < minimumManaValue && thePlayer.manaBank > 0) {
 					
@@ -2512,23 +2512,23 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		GameObject[] playersNormalTiles = GameObject.FindGameObjectsWithTag( currentPlayer.ownerTag );
 		GameObject[] playersRelicTiles = GameObject.FindGameObjectsWithTag( currentPlayer.ownerTag + "WithRelic" );
 		
-		int normalTilesMana = playersNormalTiles.Length;
-		int relicTilesMana = playersRelicTiles.Length;
+		int numTiles = playersNormalTiles.Length;
+		int numRelics = playersRelicTiles.Length;
 		
 		// Example with the defaults: 3 plain tiles and 1 relic give 3*2 + 1*10 = 16. That is at
 		// least minimumManaValue, so manaBank is cleared to 0.
-		gameState.currentPlayerMana = ( normalTilesMana * tileManaValue ) + ( relicTilesMana * relicValue );
+		gameState.currentPlayerMana = ( numTiles * tileManaValue ) + ( numRelics * relicValue );
 		
 		if( gameState.currentPlayerMana < minimumManaValue ) {
-			// Example below the minimum: 1 tile gives 2 and a bank of 2 makes t = 4, still under
-			// 5. The player gets 4 and the bank grows by 4 to 6. With a bank of 3 instead, t = 5,
-			// so the player gets 5 and the bank drops to 0.
-			int t = gameState.currentPlayerMana + currentPlayer.manaBank;
-			if( t >= minimumManaValue ) {
+			// Example below the minimum: 1 tile gives 2 and a bank of 2 makes 4, still under 5.
+			// The player gets 4 and the bank grows by 4 to 6. With a bank of 3 instead, that
+			// makes 5, so the player gets 5 and the bank drops to 0.
+			int toppedUpMana = gameState.currentPlayerMana + currentPlayer.manaBank;
+			if( toppedUpMana >= minimumManaValue ) {
 				gameState.currentPlayerMana = minimumManaValue;
 				currentPlayer.manaBank = 0;
 			} else {
-				gameState.currentPlayerMana = t;
+				gameState.currentPlayerMana = toppedUpMana;
 				currentPlayer.manaBank += gameState.currentPlayerMana;
 			}
 			
