@@ -257,35 +257,35 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		int y = 242;
 		// Starts from the screen's left edge plus half a tile (72) and an 8-pixel margin. Example:
 		// a 1280-wide screen gives -640 + 80 = -560.
-		int tempX = -Screen.width/2;
+		int x = -Screen.width/2;
 		
 		// this is really ugly code right now, but there is not much I can do
-		tempX += tileWidth/2 + 8;
+		x += tileWidth/2 + 8;
 		// Even rows hold longCols (7) tiles and odd rows hold shortCols (6). Odd rows are shifted
 		// right by half a tile (72) so they sit between the even-row tiles.
 		for (r = 0; r < rows; r++) {
 			if(r % 2 == 0){
-				c = tempX;
+				c = x;
 				for (i=0; i < longCols; i++) {
 					Vector3 location = new Vector3(c , y, -120);
 					Vector3 rotation = new Vector3(64.86f, 0, 45);
-					GameObject tempGameLocation = Instantiate(myGameLoc, location, Quaternion.Euler (rotation)) as GameObject;
-					GameSpace t = tempGameLocation.GetComponent("GameSpace") as GameSpace;
-					t.SetCoordinates (i, r);
-					t.name = "GL:" + i + "-" + r;
-					t.CreateTile(tilesetName, 0);		// create an empty tile by default
+					GameObject locationContainer = Instantiate(myGameLoc, location, Quaternion.Euler (rotation)) as GameObject;
+					GameSpace gs = locationContainer.GetComponent("GameSpace") as GameSpace;
+					gs.SetCoordinates (i, r);
+					gs.name = "GL:" + i + "-" + r;
+					gs.CreateTile(tilesetName, 0);		// create an empty tile by default
 					c += tileWidth;
 				}
 			} else {
-				c = tempX + tileWidth/2;
+				c = x + tileWidth/2;
 				for (i=0; i < shortCols; i++) {
 					Vector3 location = new Vector3(c , y, -120);
 					Vector3 rotation = new Vector3(64.86f, 0, 45);
-					GameObject tempGameLocation = Instantiate(myGameLoc, location, Quaternion.Euler (rotation)) as GameObject;
-					GameSpace t = tempGameLocation.GetComponent("GameSpace") as GameSpace;
-					t.SetCoordinates (i, r);
-					t.name = "GL:" + i + "-" + r;
-					t.CreateTile(tilesetName, 0);		// create an empty tile by default
+					GameObject locationContainer = Instantiate(myGameLoc, location, Quaternion.Euler (rotation)) as GameObject;
+					GameSpace gs = locationContainer.GetComponent("GameSpace") as GameSpace;
+					gs.SetCoordinates (i, r);
+					gs.name = "GL:" + i + "-" + r;
+					gs.CreateTile(tilesetName, 0);		// create an empty tile by default
 					c += tileWidth;
 				}
 			}
@@ -667,13 +667,13 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		boardState.currentPlayerMana = numTiles * tileManaValue + numRelics * relicValue;
 		
 		if(boardState.currentPlayerMana < minimumManaValue){
-			int temp = boardState.currentPlayerMana + thisPlayer.manaBank;
+			int toppedUpMana = boardState.currentPlayerMana + thisPlayer.manaBank;
 			
-			if(temp >= minimumManaValue){
+			if(toppedUpMana >= minimumManaValue){
 				boardState.currentPlayerMana = minimumManaValue;
 				thisPlayer.manaBank = 0;
 			} else {
-				boardState.currentPlayerMana = temp;
+				boardState.currentPlayerMana = toppedUpMana;
 				// Adds the topped-up total, not just the tile income, so the bank includes what it
 				// held before plus this turn's mana.
 				thisPlayer.manaBank += boardState.currentPlayerMana;
@@ -753,7 +753,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 			// this makes every ring retrace the same tiles.
 			currentCoordinates.y -= 2;						// reset the Y to the top corner - this should never be removed
 			
-			for (int yy = 1; yy <= loopCount; yy++) {
+			for (int e = 1; e <= loopCount; e++) {
 				if(currentCoordinates.y % 2 == 0){
 					currentCoordinates.y++;					// add the upper nudge
 				} else {
@@ -776,7 +776,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				}
 			}
 			
-			for(int c = 1; c <= loopCount; c++){
+			for(int e = 1; e <= loopCount; e++){
 				if(currentCoordinates.y % 2 == 0){
 					currentCoordinates.x--;					// subtract a nudge
 					currentCoordinates.y++;					// add the upper nudge
@@ -796,7 +796,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				}
 			}
 			
-			for (int xx=1; xx <= loopCount; xx++) {
+			for (int e=1; e <= loopCount; e++) {
 				if(currentCoordinates.y % 2 == 0){
 					currentCoordinates.x--;					// subtract a nudge
 					currentCoordinates.y--;					// subtract a nudge
@@ -816,7 +816,7 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 				}
 			}
 			
-			for(int cc = 1; cc <= loopCount; cc++){
+			for(int e = 1; e <= loopCount; e++){
 				if(currentCoordinates.y % 2 == 0){
 					currentCoordinates.y--;					// subtract a nudge
 				} else {
@@ -1083,14 +1083,14 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 	private void AlterLand (int toX, int toY) {
 		
 		GameObject toLoc = GameObject.Find("GL:" + toX + "-" + toY);			// retrieve the targeted tile
-		GameSpace t = toLoc.GetComponent<GameSpace>();
+		GameSpace gs = toLoc.GetComponent<GameSpace>();
 		// Empty space becomes land type 1 with no owner (-1). Any other tile has its land
 		// destroyed. A unit at the target is removed either way.
 		if(toLoc.tag.Contains("EmptySpace")){
-			t.CreateTile(tilesetName, 1);		// create an create land on the landboard
-			t.SetOwner(-1);
+			gs.CreateTile(tilesetName, 1);		// create an create land on the landboard
+			gs.SetOwner(-1);
 		} else {
-			t.DestroyLand();
+			gs.DestroyLand();
 		}
 			
 		unitManager.DestroyUnit(toX, toY);
@@ -1102,8 +1102,8 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		boardState.alterObstacleSelect = true;
 		boardState.landStealSelect = false;
 		boardState.alterLandSelect = false;
-		int sr = boardState.selectedShotRange;
-		ArrayList shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", sr, false);
+		int range = boardState.selectedShotRange;
+		ArrayList shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", range, false);
 		boardState.selectionTargetMoves = shots;
 		
 		foreach (Move m in shots) {
@@ -1117,18 +1117,18 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 	private int AlterObstacle (int fromX, int fromY, int toX, int toY) {
 		GameObject fromLoc = GameObject.Find("Unit:" + fromX + "-" + fromY);
 		GameObject toLoc = GameObject.Find("GL:" + toX + "-" + toY);			// retrieve the targeted tile
-		GameSpace t = toLoc.GetComponent<GameSpace>();
-		LocationDetails details = t.GetLocationInformation();
+		GameSpace gs = toLoc.GetComponent<GameSpace>();
+		LocationDetails details = gs.GetLocationInformation();
 		
 		if(details.hasObstacle == true){
-			t.DestroyObstacle();
+			gs.DestroyObstacle();
 		} else {
 			// The integer overload of Random.Range excludes its max, so obstacle types are 6 to
 			// 10. Floor leaves that integer unchanged.
 			int obstacleType = (int)Mathf.Floor(Random.Range(6,11));
 			print(obstacleType);
-			t.CreateObstacle(tilesetName, obstacleType);		// create an create land on the landboard
-			t.SetOwner(-1);
+			gs.CreateObstacle(tilesetName, obstacleType);		// create an create land on the landboard
+			gs.SetOwner(-1);
 		}
 		
 		// subtract one alteration and enable movements or disable movements
@@ -1152,8 +1152,8 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 		boardState.alterObstacleSelect = false;
 		boardState.landStealSelect = true;
 		boardState.alterLandSelect = false;
-		int sr = boardState.selectedShotRange;
-		ArrayList shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", sr, false);
+		int range = boardState.selectedShotRange;
+		ArrayList shots = DetermineShots(boardState.selectedX, boardState.selectedY, "Walker", range, false);
 		boardState.selectionTargetMoves = shots;
 		
 		foreach (Move m in shots) {
@@ -1167,8 +1167,8 @@ public class BoardForgeController : MonoBehaviour, IModalDialogUser {
 	private int StealLand (int fromX, int fromY, int toX, int toY) {
 		GameObject fromLoc = GameObject.Find("Unit:" + fromX + "-" + fromY);
 		GameObject toLoc = GameObject.Find("GL:" + toX + "-" + toY);			// retrieve the targeted tile
-		GameSpace t = toLoc.GetComponent<GameSpace>();
-		t.SetOwnerFromPlayerNumber(playerManager.GetCurrentPlayerNumber());
+		GameSpace gs = toLoc.GetComponent<GameSpace>();
+		gs.SetOwnerFromPlayerNumber(playerManager.GetCurrentPlayerNumber());
 		
 		// subtract one alteration and enable movements or disable movements
 		UnitStatus us = fromLoc.GetComponent<UnitStatus>();
