@@ -454,7 +454,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	}
 	
 	// Input handler for GUI dialog - basically dismiss the window
-	private void NextDialog( OTObject thing ) {
+	private void NextDialog( OTObject owner ) {
 		HideStoryDialogElements();
 	}
 		
@@ -565,9 +565,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	// makes a cloud in the top left corner
 	void SpawnTopCloud() {
 
-		OTSprite mySprite;
-		mySprite = OT.CreateSpriteAt( cloudTypeTop, new Vector2( -2191f, 154f ) );
-		topClouds.Enqueue( mySprite );
+		topClouds.Enqueue( OT.CreateSpriteAt( cloudTypeTop, new Vector2( -2191f, 154f ) ) );
 		
 	}
 	
@@ -575,9 +573,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	// makes a cloud in the bottom left corner
 	void SpawnBottomCloud() {
 
-		OTSprite mySprite;
-		mySprite = OT.CreateSpriteAt( cloudTypeBottom, new Vector2( -2166f, -235f ) );
-		bottomClouds.Enqueue( mySprite );
+		bottomClouds.Enqueue( OT.CreateSpriteAt( cloudTypeBottom, new Vector2( -2166f, -235f ) ) );
 		
 	}
 		
@@ -795,18 +791,18 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		if( isPaused && !gameOver && !announcing && !restartTurnCheck ){
 			
 			// Dialog
-			string newString = "Would you like to Quit this game and return to the Main Menu?";
+			string messageText = "Would you like to Quit this game and return to the Main Menu?";
 			
-			MonoSingleton<ModalDialog>.Instance.Show(newString, "Go to Main Menu", "Cancel", this, "id_twobuttons2" );
+			MonoSingleton<ModalDialog>.Instance.Show(messageText, "Go to Main Menu", "Cancel", this, "id_twobuttons2" );
 			MonoSingleton<ModalDialog>.Instance.ModalDialogGui();			
 		}
 
 		// restart a turn.
 		if( isPaused && restartTurnCheck ) {
 			
-			string newString = "Do you want to restart your turn?";
+			string messageText = "Do you want to restart your turn?";
 			
-			MonoSingleton<ModalDialog>.Instance.Show(newString, "Restart Turn", "Cancel", this, "id_twobuttons2" );
+			MonoSingleton<ModalDialog>.Instance.Show(messageText, "Restart Turn", "Cancel", this, "id_twobuttons2" );
 			MonoSingleton<ModalDialog>.Instance.ModalDialogGui();
 		}
 		
@@ -3474,17 +3470,16 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			new OTTween(bling, 3.5f, OTEasing.Linear)
 				.Tween("rotation", -130f, OTEasing.Linear);
 			
-			OTSprite mySprite;
-			mySprite = OT.CreateSpriteAt( "TriskScore", new Vector2(left, top) );
+			OTSprite triskScore = OT.CreateSpriteAt( "TriskScore", new Vector2(left, top) );
 			
 			// set gray version if not in score
 			if( count >= i ) {
-				mySprite.frameIndex = 0;
+				triskScore.frameIndex = 0;
 			} else {
-				mySprite.frameIndex = 1;
+				triskScore.frameIndex = 1;
 			}
 			
-			new OTTween(mySprite, 1f, OTEasing.Linear)
+			new OTTween(triskScore, 1f, OTEasing.Linear)
 				.Tween("alpha", 1f, OTEasing.Linear).Wait(0.3f);
 			
 			left = left + 80;
@@ -3556,15 +3551,10 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		cloudTypeTop = season + "CloudsTop";
 		cloudTypeBottom = season + "CloudsBottom";
 		
-		OTSprite mySprite;
-		
 		// These first clouds are enqueued into the queues created in GameSetup, so GameSetup must
 		// run before this.
-		mySprite = OT.CreateSpriteAt( cloudTypeTop, new Vector2( -1104, 154 ) );
-		topClouds.Enqueue( mySprite );
-		
-		mySprite = OT.CreateSpriteAt( cloudTypeBottom, new Vector2( -1092, -235 ) );
-		bottomClouds.Enqueue( mySprite );
+		topClouds.Enqueue( OT.CreateSpriteAt( cloudTypeTop, new Vector2( -1104, 154 ) ) );
+		bottomClouds.Enqueue( OT.CreateSpriteAt( cloudTypeBottom, new Vector2( -1092, -235 ) ) );
 		
 		
 	}
