@@ -1552,7 +1552,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		
 			if( gameState.alterLandSelect ){
 				
-				if( aLocation.tileType == 0 && aLocation.isValid ){
+				if( aLocation.tileType == Board.TileTypes.EMPTY && aLocation.isValid ){
 					
 					singleShot.cursor = "cast";
 					singleShot.moveX = aLocation.tileX;
@@ -1561,8 +1561,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					
 				}
 				
-				if( aLocation.tileType != 3 && aLocation.tileType != 4 && !aLocation.hasRelic ){
-					if( aLocation.tileType == 1 || aLocation.tileType == 2 ){
+				if( aLocation.tileType != Board.TileTypes.HOME0 && aLocation.tileType != Board.TileTypes.HOME1 && !aLocation.hasRelic ){
+					if( aLocation.tileType == Board.TileTypes.DESERT || aLocation.tileType == Board.TileTypes.FOREST ){
 						if( !aLocation.isOccupied && aLocation.isValid ) {
 							singleShot.cursor = "cast";
 							singleShot.moveX = aLocation.tileX;
@@ -1620,8 +1620,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					}
 					
 					
-					if( aLocation.tileType != 3 && aLocation.tileType != 4 && !aLocation.hasRelic ){
-						if( aLocation.tileType == 1 || aLocation.tileType == 2 ){
+					if( aLocation.tileType != Board.TileTypes.HOME0 && aLocation.tileType != Board.TileTypes.HOME1 && !aLocation.hasRelic ){
+						if( aLocation.tileType == Board.TileTypes.DESERT || aLocation.tileType == Board.TileTypes.FOREST ){
 							
 							if(  aLocation.isValid ) {
 								singleShot.cursor = "cast";
@@ -1644,8 +1644,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				if( gameState.alterObstacleSelect ){
 					if( aLocation.tileType > 0 && // not blank 
 						!aLocation.isOccupied &&
-						aLocation.tileType != 3 && // not transient
-						aLocation.tileType != 4 && // not transients
+						aLocation.tileType != Board.TileTypes.HOME0 && // not transient
+						aLocation.tileType != Board.TileTypes.HOME1 && // not transients
 						!aLocation.hasRelic && 
 						aLocation.isValid ){
 						
@@ -1664,8 +1664,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					// obstacle, owned by someone other than the current player.
 					if( aLocation.tileType > 0 && // not blank 
 						!aLocation.isOccupied &&
-						aLocation.tileType != 3 && // not transient
-						aLocation.tileType != 4 && // not transients
+						aLocation.tileType != Board.TileTypes.HOME0 && // not transient
+						aLocation.tileType != Board.TileTypes.HOME1 && // not transients
 						!aLocation.hasRelic && 
 						!aLocation.hasObstacle &&
 						aLocation.isTraversable && 
@@ -2037,7 +2037,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 						isOk = CheckBridge( aSpace, previousSpaces );
 						if( !isOk ) { return false;}
 					} else {
-						if ( aSpace.tileType == 1 || aSpace.tileType == 2 ){
+						if ( aSpace.tileType == Board.TileTypes.DESERT || aSpace.tileType == Board.TileTypes.FOREST ){
 							return false; // no need to keep checking - it's done. 
 						}
 					}
@@ -2929,7 +2929,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				canBridge = false;
 				foreach( LocationDetails aLocation in adjacentLocations ){
 					
-					if( aLocation.tileType != 0 && aLocation.isValid ) {
+					if( aLocation.tileType != Board.TileTypes.EMPTY && aLocation.isValid ) {
 						
 						canBridge = true;
 						
