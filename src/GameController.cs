@@ -1931,7 +1931,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		gameState.addBridgeSelect = false;
 		if( prepareChange ){
 			
-			string soundTag = unitManager.ChangeUnit( gameState.selectedX, gameState.selectedY, 
+			string animal = unitManager.ChangeUnit( gameState.selectedX, gameState.selectedY, 
 											 gameState.selectedOwner, gameState.selectedType,
 											 playerManager.GetCurrentPlayerColor() );
 			
@@ -1942,9 +1942,9 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 			// ChangeUnit returns the new animal name, which picks both the sound and the mana
 			// cost.
-			PlayAnimalSound( soundTag );
+			PlayAnimalSound( animal );
 			
-			SpendMana( soundTag );
+			SpendMana( animal );
 			
 		}
 		
@@ -1958,13 +1958,13 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	
 	public void ChangeUnitPlayback( TurnEvent e ){
 		
-		string soundTag = unitManager.ChangeUnit( e.fromX, e.fromY, 
+		string animal = unitManager.ChangeUnit( e.fromX, e.fromY, 
 											 e.playerNumber, e.unitType,
 											 playerManager.GetCurrentPlayerColor() );
 			
-		PlayAnimalSound( soundTag );
+		PlayAnimalSound( animal );
 		
-		SpendMana( soundTag );
+		SpendMana( animal );
 		
 	}
 	
@@ -2016,7 +2016,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	// this checks all bridge bits - eliminates loops in an effort to find if the bridge is floating or not
 	private bool CheckBridge( LocationDetails location, List<LocationDetails> previousSpaces ){
 		
-		bool isOk = true;
+		bool isHanging = true;
 		
 		if( location != null ){
 		
@@ -2034,8 +2034,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				if( ! previousSpaces.Contains( aSpace ) ) {
 					
 					if( aSpace.tileTag.Contains( "Bridge" ) ) {
-						isOk = CheckBridge( aSpace, previousSpaces );
-						if( !isOk ) { return false;}
+						isHanging = CheckBridge( aSpace, previousSpaces );
+						if( !isHanging ) { return false;}
 					} else {
 						if ( aSpace.tileType == Board.TileTypes.DESERT || aSpace.tileType == Board.TileTypes.FOREST ){
 							return false; // no need to keep checking - it's done. 
@@ -2046,7 +2046,7 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 			
 		}
-		return isOk;
+		return isHanging;
 	}
 	
 	/*
@@ -2199,15 +2199,15 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 	// this is different because we're not actually loading the saved map info
 	private void LoadGameStateFromSave( string saveData ) {
 		
-		var c = MiniJSON.Json.Deserialize(saveData) as IDictionary;
-		if( c!=null){
+		var save = MiniJSON.Json.Deserialize(saveData) as IDictionary;
+		if( save!=null){
 			
-			var subc = c["gameState"] as IDictionary;
-			if( subc!=null){
+			var savedState = save["gameState"] as IDictionary;
+			if( savedState!=null){
 				
-				gameState.turn = Convert.ToInt32( subc["turn"] );
+				gameState.turn = Convert.ToInt32( savedState["turn"] );
 				 
-				gameState.currentPlayerTagColor = subc["currentPlayerTagColor"].ToString();
+				gameState.currentPlayerTagColor = savedState["currentPlayerTagColor"].ToString();
 				 
 			} else {
 				print( "gs is null" );
@@ -2229,11 +2229,11 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			// Save files are named "_ddsave_" + gameID + ".json" in persistentDataPath.
 			// RemoveLocalGameData deletes the same name.
 			string filename = "_ddsave_" + gameID + ".json";
-			string LDpath = System.IO.Path.Combine (Application.persistentDataPath, filename);
-			print( LDpath );
+			string savePath = System.IO.Path.Combine (Application.persistentDataPath, filename);
+			print( savePath );
 			
 			try {
-				using (System.IO.StreamWriter file = new System.IO.StreamWriter(LDpath)) {
+				using (System.IO.StreamWriter file = new System.IO.StreamWriter(savePath)) {
 					file.Write(theGameState);
 				}
 				
@@ -2258,11 +2258,11 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 
 		string filename = "_ddsave_" + gameID + ".json";
 
-		string LDpath = System.IO.Path.Combine (Application.persistentDataPath, filename);
-		print( LDpath );
+		string savePath = System.IO.Path.Combine (Application.persistentDataPath, filename);
+		print( savePath );
 		
 		try {
-			System.IO.File.Delete(LDpath);
+			System.IO.File.Delete(savePath);
 			print( "File Removed!" );
 			
 		} catch(Exception e ){
@@ -2612,8 +2612,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				// Spaces that lie off the board have no GL object, so they are skipped.
 				GameObject nextLocation = GameObject.Find( "GL:"+ startPoint.x +"-"+ startPoint.y );
 				if(nextLocation != null) {
-					GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-					newLocation = locationContainer.GetLocationInformation();
+					GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+					newLocation = locationComponent.GetLocationInformation();
 				
 						// With returnOnlyAtRange, only the spaces on the last ring are returned.
 						// Inner rings are still walked but not kept. Example: range 3 returns just
@@ -2638,8 +2638,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				
 				GameObject nextLocation = GameObject.Find( "GL:"+ startPoint.x +"-"+ startPoint.y );
 				if(nextLocation != null) {
-					GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-					newLocation = locationContainer.GetLocationInformation();
+					GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+					newLocation = locationComponent.GetLocationInformation();
 				
 						if( returnOnlyAtRange && i == range ) {
 							atRange.Add( newLocation );
@@ -2661,8 +2661,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				
 				GameObject nextLocation = GameObject.Find( "GL:"+ startPoint.x +"-"+ startPoint.y );
 				if(nextLocation != null) {
-					GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-					newLocation = locationContainer.GetLocationInformation();
+					GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+					newLocation = locationComponent.GetLocationInformation();
 				
 						if( returnOnlyAtRange && i == range ) {
 							atRange.Add( newLocation );
@@ -2684,8 +2684,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				
 				GameObject nextLocation = GameObject.Find( "GL:"+ startPoint.x +"-"+ startPoint.y );
 				if(nextLocation != null) {
-					GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-					newLocation = locationContainer.GetLocationInformation();
+					GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+					newLocation = locationComponent.GetLocationInformation();
 				
 						if( returnOnlyAtRange && i == range ) {
 							atRange.Add( newLocation );
@@ -2728,8 +2728,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		if( y % 2 == 0) {
 			if( y-2 >= 0 ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ x +"-"+ (y-2) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails nLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails nLocation = locationComponent.GetLocationInformation();
 				// Each result is tagged with its compass direction. CreateBridge receives this
 				// list.
 				nLocation.direction = "N";
@@ -2741,56 +2741,56 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			// space.
 			if( y-1 >= 0 && x+1 < longCols ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ x +"-"+ (y-1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails neLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails neLocation = locationComponent.GetLocationInformation();
 				neLocation.direction = "NE";
 				selections.Add(neLocation);
 			}
 			
 			if( x+1 < longCols ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x+1) +"-"+ y );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails eLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails eLocation = locationComponent.GetLocationInformation();
 				eLocation.direction = "E";
 				selections.Add(eLocation);
 			}
 			
 			if( y+1 < rows && x+1 < longCols ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ x +"-"+ (y+1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails seLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails seLocation = locationComponent.GetLocationInformation();
 				seLocation.direction = "SE";
 				selections.Add(seLocation);
 			}
 			
 			if( y+2 < rows ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ x +"-"+ (y+2) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails sLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails sLocation = locationComponent.GetLocationInformation();
 				sLocation.direction = "S";
 				selections.Add(sLocation);
 			}
 
 			if( x-1 >= 0 && y+1 < rows){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x-1) +"-"+ (y+1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails swLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails swLocation = locationComponent.GetLocationInformation();
 				swLocation.direction = "SW";
 				selections.Add(swLocation);
 			}
 			
 			if( x-1 >= 0 ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x-1) +"-"+ y );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails wLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails wLocation = locationComponent.GetLocationInformation();
 				wLocation.direction = "W";
 				selections.Add(wLocation);
 			}
 	
 			if( x-1 >= 0 && y-1 >= 0 ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x-1) +"-"+ (y-1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails nwLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails nwLocation = locationComponent.GetLocationInformation();
 				nwLocation.direction = "NW";
 				selections.Add(nwLocation);
 			}
@@ -2799,8 +2799,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		} else {
 			if( y-2 >= 0 ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ x +"-"+ (y-2) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails nLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails nLocation = locationComponent.GetLocationInformation();
 				nLocation.direction = "N";
 				selections.Add(nLocation);
 			}
@@ -2809,16 +2809,16 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			// the neighbouring long row.
 			if( x+1 < longCols && y-1 >= 0){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x+1) +"-"+ (y-1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails neLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails neLocation = locationComponent.GetLocationInformation();
 				neLocation.direction = "NE";
 				selections.Add(neLocation);
 			}
 			
 			if( x+1 < shortCols ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x+1) +"-"+ y );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails eLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails eLocation = locationComponent.GetLocationInformation();
 				eLocation.direction = "E";
 				selections.Add(eLocation);
 			}
@@ -2826,40 +2826,40 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 			
 			if( x+1 < longCols && y+1 < rows ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x+1) +"-"+ (y+1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails seLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails seLocation = locationComponent.GetLocationInformation();
 				seLocation.direction = "SE";
 				selections.Add(seLocation);
 			}
 			
 			if( y+2 < rows ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ x +"-"+ (y+2) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails sLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails sLocation = locationComponent.GetLocationInformation();
 				sLocation.direction = "S";
 				selections.Add(sLocation);
 			}
 			
 			if( y+1 < rows ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x) +"-"+ (y+1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails swLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails swLocation = locationComponent.GetLocationInformation();
 				swLocation.direction = "SW";
 				selections.Add(swLocation);
 			}
 
 			if( x-1 >= 0 ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x-1) +"-"+ (y) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails wLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails wLocation = locationComponent.GetLocationInformation();
 				wLocation.direction = "W";
 				selections.Add(wLocation);
 			}
 	
 			if( y-1 >= 0 ){
 				GameObject nextLocation = GameObject.Find( "GL:"+ (x) +"-"+ (y-1) );
-				GameSpace locationContainer = nextLocation.GetComponent<GameSpace>();
-				LocationDetails nwLocation = locationContainer.GetLocationInformation();
+				GameSpace locationComponent = nextLocation.GetComponent<GameSpace>();
+				LocationDetails nwLocation = locationComponent.GetLocationInformation();
 				nwLocation.direction = "NW";
 				selections.Add(nwLocation);
 			}
@@ -3158,9 +3158,9 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 				
 				// we give a mana bump to the player who just got a defeat on
 				// as long as it's not a game over scenario
-				int theMana = Mathf.FloorToInt( aPlayer.stat_mana_gen * defeatedPlayerManaBonusPercent );
-				theMana += aPlayer.manaBank;
-				if( theMana < 5 ) theMana = 5;
+				int bonusMana = Mathf.FloorToInt( aPlayer.stat_mana_gen * defeatedPlayerManaBonusPercent );
+				bonusMana += aPlayer.manaBank;
+				if( bonusMana < 5 ) bonusMana = 5;
 
 				// The bonus is only paid when the defeated position is above 2. The branch below
 				// treats a lower position as the final defeat that ends the game.
@@ -3168,12 +3168,12 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 					
 					// The bonus goes straight into this turn's spendable mana and into the current
 					// player's stat_mana_gen, so it also shows up on the stats screen.
-					gameState.currentPlayerMana += theMana;
+					gameState.currentPlayerMana += bonusMana;
 						
-					currentPlayer.stat_mana_gen += theMana;
+					currentPlayer.stat_mana_gen += bonusMana;
 					
-					Debug.Log( "Gained a mana bonus of " + theMana );
-					Announce( "You defeated " + aPlayer.color + "! \n\nGain " + theMana+ " Mana."  );
+					Debug.Log( "Gained a mana bonus of " + bonusMana );
+					Announce( "You defeated " + aPlayer.color + "! \n\nGain " + bonusMana+ " Mana."  );
 					
 				} else {
 					print( "should this be the last player, do not give a bonus." );
@@ -3239,10 +3239,10 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		// change out tile tag for all relics of deceased player
 		GameObject[] capturedTiles = GameObject.FindGameObjectsWithTag(ownerTag+"WithRelic");
 		foreach( GameObject aTile in capturedTiles ){
-			GameSpace locationContainer = aTile.GetComponent<GameSpace>();
+			GameSpace locationComponent = aTile.GetComponent<GameSpace>();
 			// Relic spaces of the defeated player become unowned. Bridges are left alone.
-			if( locationContainer != null && ! locationContainer.tag.Contains("Bridge") ){
-				locationContainer.SetOwnerFromPlayerNumber(-1);
+			if( locationComponent != null && ! locationComponent.tag.Contains("Bridge") ){
+				locationComponent.SetOwnerFromPlayerNumber(-1);
 			}
 		} 
 	}
@@ -3292,8 +3292,8 @@ public class GameController : MonoBehaviour, IModalDialogUser{
 		bgTintTexture.position = new Vector2(0, 0);
 		bgTintTexture.size = new Vector2(Screen.width, Screen.height);
 		
-		GameObject manaDisplayMon = GameObject.Find ("ManaDisplay");
-		GUIText manaText = manaDisplayMon.GetComponent<GUIText>();
+		GameObject manaDisplayObject = GameObject.Find ("ManaDisplay");
+		GUIText manaText = manaDisplayObject.GetComponent<GUIText>();
 		manaText.enabled = false;
 	
 		tooltip.enabled = false;
