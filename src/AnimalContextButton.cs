@@ -25,7 +25,7 @@ public class AnimalContextButton : MonoBehaviour {
 		if (OT.Over(button)) {
 			if (buttonState == "enabled") {
 		  	// Hover frame only for an enabled button; a disabled one keeps its disabled frame.
-		  	button.frameIndex = 1+GetFrameForAnimal(gc.gameState.selectedType);
+		  	button.frameIndex = (int)buttonFrame.over + GetFrameForAnimal(gc.gameState.selectedType);
 			}
 			// "Eagle" takes "an", every other animal "a"; the word "animal" in toolTip is the
 			// placeholder replaced.
@@ -66,24 +66,24 @@ public class AnimalContextButton : MonoBehaviour {
 			// A Striker stays disabled until its selectedUnitActions reach strikerMove, even with
 			// enough mana.
 			if (gc.gameState.selectedType.Contains("Striker") && gc.gameState.selectedUnitActions < gc.unitManager.strikerMove) {
-				button.frameIndex = 2 + GetFrameForAnimal(gc.gameState.selectedType);
+				button.frameIndex = (int)buttonFrame.disabled + GetFrameForAnimal(gc.gameState.selectedType);
 				buttonState = "disabled";
 				button.registerInput = false;
 			} else {
-				button.frameIndex = 0 + GetFrameForAnimal(gc.gameState.selectedType);
+				button.frameIndex = (int)buttonFrame.active + GetFrameForAnimal(gc.gameState.selectedType);
 				buttonState = "enabled";
 				button.registerInput = true;
 				button.onInput = OnInput;
 			}
 		} else {
-			button.frameIndex = 2 + GetFrameForAnimal(gc.gameState.selectedType);
+			button.frameIndex = (int)buttonFrame.disabled + GetFrameForAnimal(gc.gameState.selectedType);
 			buttonState = "disabled";
 			button.registerInput = false;
 		}
 
 		// Runs last so the AI turn overrides any enabled state set above.
 		if (gc.isAITurn) {
-			button.frameIndex = 2 + GetFrameForAnimal(gc.gameState.selectedType);
+			button.frameIndex = (int)buttonFrame.disabled + GetFrameForAnimal(gc.gameState.selectedType);
 			buttonState = "disabled";
 			button.registerInput = false;
 		}
